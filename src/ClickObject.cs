@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour component.
+/// </summary>
+public class ClickObject : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class GameLogicEventChange : FsmState<eGAME_LOGIC> 
+{
+	public GameLogicEventChange()
+		:base( eGAME_LOGIC.evnet_change )
+	{}
+
+	//==============================================================================================
+	public override void Enter()
+	{
+		UIPlayDlg.instance.CloseCurtain();
+	}
+	public override void Update()
+	{
+		base.Update();
+		
+		// Checked every frame, so NextEventStageStart may be called more than once until the state
+		// changes.
+		if( UIPlayDlg.instance.IsCurtainAniStop() == true )
+		{
+			GameBaseMgr.Instance.NextEventStageStart();
+		}
+	}
+	
+	public override void End()
+	{
+		base.End();
+	}
+}

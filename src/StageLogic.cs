@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for stage slot behaviours; by default does nothing.
+/// </summary>
+public class StageLogic : MonoBehaviour 
+{
+	public virtual void Action( StageSlot _slot ){}
+}
