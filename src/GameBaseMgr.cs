@@ -32,7 +32,15 @@ public class GameBaseMgr : MonoBehaviour
         // Tables are checked before game info.
         XcSingleton<TableMgr>.Instance.CheckLoad();
         XcSingleton<GameInfoMgr>.Instance.CheckLoad();
+
+        // Ads once per boot, after the tables (Define reads the ad ids from them).
+        if (false == m_isAdInit)
+        {
+            m_isAdInit = true;
+            AdMgr.Instance.Init();
+        }
     }
+    bool m_isAdInit = false;
 
     public List<MapRecord> eventStageRecord = null;
     public int eventStageGroupIndex;

@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
-using Define;
-using Define.DataTable;
 using MiniJSON;
 
 /// <summary>

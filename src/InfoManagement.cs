@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Define;
 
 /// <summary>
 /// Base for a save section. Each section is one encrypted Easy Save file in persistentDataPath,

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Define;
-using Define.DataTable;
 
 /// <summary>
 /// The "md" save section: ad count, last daily-reward time in ticks, and one entry per mission

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Define;
 
 /// <summary>
 /// Save state for one mission: type, level and state. State 0 means not yet done, and 1 means done.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Define;
 
 /// <summary>
 /// 상점 구매 데이터 세이브

@@ -88,7 +88,7 @@ public class UIOptionDlg : UIBaseDlg
 
     private void OnClick_MiteTia()
     {
-        Application.OpenURL(Define.mitetia_url);
+        Application.OpenURL(Define.peachblood_url);
     }
 
     private void OnClick_SoundPermission()

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Utility;
 
 /// <summary>
 /// One collected creature. It is saved under the short keys "i", "g" and "b", with every value

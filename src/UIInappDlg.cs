@@ -1,0 +1,18 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// In-app dialog of the play screen; btnClose closes it.
+/// </summary>
+public class UIInappDlg : UIBaseDlg
+{
+	public Button btnClose;
+
+	void Awake()
+	{
+		if (null != btnClose)
+		{
+			btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+			btnClose.onClick.AddListener(Close);
+		}
+	}
+}
