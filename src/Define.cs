@@ -83,6 +83,7 @@ public class Define : XcSingleton<Define>
     /// </summary>
     public static void RewardAdShow()
     {
+        XcSingleton<GameInfoMgr>.Instance.misstionData.AsShowCount();
         if( AdMgr.Instance.getRewardType == eREWARD_TYPE.gold )
         {
             XcSingleton<GameInfoMgr>.Instance.gameData.AddGold( AdMgr.Instance.getRewardAmount );

@@ -15,12 +15,11 @@ public class SeedState_run : FsmState<RoomEntity.eFSM_STATE> {
 
 	public override void Enter ()
 	{
+		// The dark creature keeps the chase path that idle set before this state.
 		if (!m_roomEntity.isHostBlackSeed) {
 			m_roomEntity.Play_run ();
+			m_roomEntity.SetMove ();
 		}
-		// Always calls the room move, which replaces any dark-chase path set just before this
-		// state.
-		m_roomEntity.SetMove ();
 	}
 
 	public override void Update ()

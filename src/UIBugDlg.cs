@@ -14,16 +14,20 @@ public class UIBugDlg : UIBaseDlg
     public Button btnClose = null;
 
     /// <summary>
-    /// The server judges the text (an empty one is answered with its own message), so the report
-    /// is sent as typed; the text is cleared for the next report and the dialog closes.
+    /// An empty text sends nothing; once sent, the text is cleared for the next report and the
+    /// dialog closes.
     /// </summary>
     private void OnClick_Send()
     {
         if (HttpMgr.Instance.isConnecting)
             return;
 
+        string dest = null != inputDest ? inputDest.text.Trim() : string.Empty;
+        if (dest.Length == 0)
+            return;
+
         Http_bugAdd bugAdd = HttpMgr.Instance.bugAdd;
-        bugAdd.dest = null != inputDest ? inputDest.text : string.Empty;
+        bugAdd.dest = dest;
         bugAdd.email = null != inputEmail ? inputEmail.text : string.Empty;
         bugAdd.BugType = 0;
         for (int i = 0; null != toggleBugType && i < toggleBugType.Length; i++)

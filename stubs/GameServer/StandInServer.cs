@@ -202,7 +202,8 @@ namespace GameServer
                     string uuid = form.GetValueOrDefault("UUID", "");
                     if (s_users.Find(u => u.uuid == uuid) == null)
                         return Result(100);
-                    if (form.GetValueOrDefault("dest", "").Trim().Length == 0)
+                    // The same text from the same player again is a report already received.
+                    if (s_bugs.Exists(r => r["UUID"] == uuid && r["dest"] == form.GetValueOrDefault("dest", "")))
                         return Result(1);
                     s_bugs.Add(form);
                     return Result(0);

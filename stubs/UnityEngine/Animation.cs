@@ -51,6 +51,8 @@ namespace UnityEngine
 		{
 			AnimationState s = State(newName);
 			s.clip = clip;
+			// Stands in for the default clip set in the editor: the first clip added.
+			if (this.clip == null) this.clip = clip;
 		}
 		public AnimationClip GetClip(string name)
 		{

@@ -13,13 +13,15 @@ namespace UnityEngine
 		Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name)
+		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
-			m_transform = new Transform();
+			m_transform = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
 			m_transform.m_gameObject = this;
 			m_components.Add(m_transform);
 			EngineHost.Register(this);
+			foreach (Type t in components)
+				if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
 		}
 		// A copy shell for Instantiate: no transform, not registered yet.
 		internal GameObject(string name, bool shell) { this.name = name; }

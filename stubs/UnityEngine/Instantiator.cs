@@ -27,7 +27,7 @@ namespace UnityEngine
 			GameObject root = CopyTree(srcRoot, map, made);
 			root.name = srcRoot.name + "(Clone)";
 			foreach (GameObject go in made)
-				foreach (Component c in go.m_components) Remap(c, map);
+				foreach (Component c in go.m_components) Remap(c, map, Activator.CreateInstance(c.GetType(), true));
 			foreach (KeyValuePair<object, object> p in map)
 				if (p.Value is Component c) c.EngineCopied((Component)p.Key);
 
@@ -100,16 +100,37 @@ namespace UnityEngine
 			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Transform);
 		}
 
-		static void Remap(object obj, Dictionary<object, object> map)
+		// A game script's field that the engine would not serialize (private without SerializeField,
+		// or of a type it can't save) gets the value a new instance starts with, as in Unity.
+		static void Remap(object obj, Dictionary<object, object> map, object fresh = null)
 		{
 			for (Type t = obj.GetType(); t != null && t != typeof(object) && !IsCore(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+					if (fresh != null && t.Assembly != typeof(Object).Assembly && !IsSerialized(f))
+					{
+						f.SetValue(obj, f.GetValue(fresh));
+						continue;
+					}
 					if (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)) continue;
 					object v = f.GetValue(obj);
 					object nv = CopyValue(v, map);
 					if (!ReferenceEquals(v, nv)) f.SetValue(obj, nv);
 				}
+		}
+
+		static bool IsSerialized(FieldInfo f)
+		{
+			if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) return false;
+			return IsSerializedType(f.FieldType);
+		}
+
+		static bool IsSerializedType(Type t)
+		{
+			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return IsSerializedType(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializedType(t.GetGenericArguments()[0]);
+			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		// References into the copied tree point at the copies; arrays, lists, dictionaries and
