@@ -1,13 +1,15 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public partial class GameHost
 {
-	public const int RoomSlots = 4, LookModels = 6, LookLevels = 5;
+	public const int LookModels = 6, LookLevels = 5, RoomColumns = 3;
 
 	/// <summary>
-	/// The room: the logic and camera, the room stage (creature slots, random box, shop item
-	/// models), the room dialog with its shop and lists, the reward panel, talks and boxes.
+	/// The room: the logic and camera, the room stage (a slot per creature of the entity table,
+	/// random box, shop item models), the room dialog with its shop and lists, the reward panel,
+	/// talks and boxes.
 	/// </summary>
 	void BuildRoom()
 	{
@@ -30,19 +32,24 @@ public partial class GameHost
 		room.userlist = SceneKit.Dlg<UIUserListDlg>("userlist", r);
 		room.inappShop = InappShop(r);
 
-		UIPanelMgr panel = SceneKit.Dlg<UIPanelMgr>("UIPanelMgr", ui);
+		UIPanelMgr panel = SceneKit.Add<UIPanelMgr>("UIPanelMgr", ui);
 		panel.uiCamera = uiCamera;
+		panel.rewardPanel = SceneKit.Node("rewardPanel", panel.gameObject);
 		panel.rewardPanel.SetActive(false);
-		panel.imgReward = SceneKit.Many<GameObject>(panel.gameObject, Array.ConvertAll(Enum.GetNames(typeof(eENTITY_REWARD_TYPE)), n => "imgReward_" + n));
+		panel.textReward = SceneKit.Add<Text>("textReward", panel.rewardPanel);
+		panel.imgReward = SceneKit.Many<GameObject>(panel.rewardPanel, Array.ConvertAll(Enum.GetNames(typeof(eENTITY_REWARD_TYPE)), n => "imgReward_" + n));
 		SceneKit.Dlg<UIMsgBoxMgr>("UIMsgBoxMgr", ui, "loading");
 
 		RoomStageMgr mgr = SceneKit.Add<RoomStageMgr>("RoomStageMgr", root);
-		mgr.slotList = new RoomStageSlot[RoomSlots];
-		for (int i = 0; i < RoomSlots; i++)
+		int slots = 0;
+		foreach (int index in XcSingleton<TableMgr>.Instance.entityTable.getRecordList.Keys)
+			slots = Math.Max(slots, index + 1);
+		mgr.slotList = new RoomStageSlot[slots];
+		for (int i = 0; i < slots; i++)
 			mgr.slotList[i] = Slot(mgr.gameObject, i);
 
-		// In front of the walking area, so the black seed never runs into it.
-		mgr.randomBox = SceneKit.Node("randomBox", mgr.gameObject, 2.5f, 3f, -6f).AddComponent<RoomBox>();
+		// Top left, in front of the room, away from the creatures and the black seed's path.
+		mgr.randomBox = SceneKit.Node("randomBox", mgr.gameObject, -4.3f, 8f, -6f).AddComponent<RoomBox>();
 		SceneKit.Box(mgr.randomBox.gameObject, 1.5f);
 
 		mgr.talkList = new UIRoomTalk[2];
@@ -58,17 +65,20 @@ public partial class GameHost
 	}
 
 	/// <summary>
-	/// A creature place along the floor: creatures walk within a sphere around it.
+	/// A creature's place: slot 0 (the black seed's) high at the back of the room, the others in
+	/// rows of RoomColumns across the screen, far enough apart that creatures at their start size
+	/// don't touch while they walk within a circle around their slot.
 	/// </summary>
 	static RoomStageSlot Slot(GameObject parent, int i)
 	{
-		GameObject go = SceneKit.Node("roomSlot_" + i, parent, -4.5f + 3f * i, -4f, 0);
+		Vector3 pos = 0 == i ? new Vector3(0, 5f, 6f) : new Vector3(-3.3f + 3.3f * ((i - 1) % RoomColumns), -9.5f + 3.5f * ((i - 1) / RoomColumns), 0);
+		GameObject go = SceneKit.Node("roomSlot_" + i, parent, pos.x, pos.y, pos.z);
 		RoomStageSlot slot = go.AddComponent<RoomStageSlot>();
 		slot.idle_ani = "idle01_01";
 		slot.run_ani = "run01_01";
 		RoomStageLogic_randomMove area = go.AddComponent<RoomStageLogic_randomMove>();
 		RandomPosSphere sphere = SceneKit.Add<RandomPosSphere>("area", go);
-		sphere.radius = 1.5f;
+		sphere.radius = 0.8f;
 		area.rectList = new RandomPosSphere[] { sphere };
 		slot.stageLogic = area;
 		slot.touchEffect = SceneKit.Node("touchEffect", go);
@@ -84,7 +94,7 @@ public partial class GameHost
 		GameObject[] list = new GameObject[LookModels];
 		for (int i = 0; i < LookModels; i++)
 		{
-			list[i] = SceneKit.Node(name + "_" + i, parent, x, -6f + 2f * i, 4f);
+			list[i] = SceneKit.Node(name + "_" + i, parent, x, -6f + 2f * i, 8f);
 			SceneKit.Many<GameObject>(list[i], SceneKit.Names("lv", LookLevels, 1));
 		}
 		return list;
@@ -124,6 +134,28 @@ public partial class GameHost
 		SceneKit.Auto(item);
 		item.imgGold = SceneKit.Many<GameObject>(go, "imgGold");
 		item.imgSeed = SceneKit.Many<GameObject>(go, "imgSeed");
+		// The lock image lies over the row's buy buttons.
+		item.imgLock.AddComponent<UICover>().covers = new GameObject[] { item.btnBuy_open.gameObject, item.btnBuy_lv.gameObject };
 		return item;
+	}
+}
+
+/// <summary>
+/// The engine's UI raycast blocking: while this object is shown, taps don't reach the covered
+/// buttons beneath it.
+/// </summary>
+public class UICover : MonoBehaviour
+{
+	public GameObject[] covers;
+
+	public static UICover Over(GameObject go)
+	{
+		foreach (GameObject o in EngineHost.AllObjects)
+		{
+			UICover cover = o.GetComponent<UICover>();
+			if (null != cover && o.activeInHierarchy && null != cover.covers && Array.IndexOf(cover.covers, go) >= 0)
+				return cover;
+		}
+		return null;
 	}
 }

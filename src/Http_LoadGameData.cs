@@ -29,15 +29,31 @@ public class Http_LoadGameData : HttpBase
 
         if (result == 0)
         {
+            // Each section arrives as the JSON string that Http_SaveGameData sent. A section that is
+            // missing or unreadable changes nothing, since a partly replaced game would be saved.
+            Dictionary<string, object> _game = Json.Deserialize(GetData(item, "gameData")) as Dictionary<string, object>;
+            Dictionary<string, object> _shop = Json.Deserialize(GetData(item, "shopData")) as Dictionary<string, object>;
+            Dictionary<string, object> _collect = Json.Deserialize(GetData(item, "collectData")) as Dictionary<string, object>;
+            Dictionary<string, object> _misstion = Json.Deserialize(GetData(item, "misstionData")) as Dictionary<string, object>;
+            if (null == _game || null == _shop || null == _collect || null == _misstion)
+            {
+                FailedReceive();
+                return;
+            }
+
             GameInfoMgr info = XcSingleton<GameInfoMgr>.Instance;
-            // Each section arrives as the JSON string that Http_SaveGameData sent.
-            info.gameData.SetData((Dictionary<string, object>)Json.Deserialize(GetData(item, "gameData")));
-            info.shopData.SetData((Dictionary<string, object>)Json.Deserialize(GetData(item, "shopData")));
-            info.collectData.SetData((Dictionary<string, object>)Json.Deserialize(GetData(item, "collectData")));
-            info.misstionData.SetData((Dictionary<string, object>)Json.Deserialize(GetData(item, "misstionData")));
+            info.gameData.SetData(_game);
+            info.shopData.SetData(_shop);
+            info.collectData.SetData(_collect);
+            info.misstionData.SetData(_misstion);
             info.Save();
 
-            HttpMgr.Instance.saveTime = GetData(item, "saveTime");
+            // Without a save time the last one known stays, as the load button shows it.
+            string _saveTime = GetData(item, "saveTime");
+            if (_saveTime.Length > 0)
+            {
+                HttpMgr.Instance.saveTime = _saveTime;
+            }
             MonoSingletonBase<UIMsgBoxMgr>.instance.OpenMsgBox(XcSingleton<TableMgr>.Instance.stringTable.GetText(55), UIMsgBox.eBTN_TYPE.OK_BTN, UIMsgBoxMgr.eMSG_BOX_TYPE.normal, null, null, null);
         }
         else if (result == 1)

@@ -11,6 +11,11 @@ public class PostData
     public string title;
     public eREWARD_TYPE rewardType;
     public long amount;
+    /// <summary>
+    /// False for a reward type this game does not know (or a post that is not an object): such a
+    /// post is neither listed nor given.
+    /// </summary>
+    public bool isKnown;
 
     /// <summary>
     /// The reward type travels as the enum's name, e.g. "gold".
@@ -19,7 +24,7 @@ public class PostData
     {
         postID = HttpBase.GetData(_data, "postID", 0L);
         title = HttpBase.GetData(_data, "title");
-        rewardType = (eREWARD_TYPE)System.Enum.Parse(typeof(eREWARD_TYPE), HttpBase.GetData(_data, "rewardType"));
+        isKnown = System.Enum.TryParse(HttpBase.GetData(_data, "rewardType"), out rewardType) && System.Enum.IsDefined(typeof(eREWARD_TYPE), rewardType);
         amount = HttpBase.GetData(_data, "amount", 0L);
     }
 }
@@ -57,7 +62,11 @@ public class Http_PostInfo : HttpBase
             {
                 for (int i = 0; i < _list.Count; ++i)
                 {
-                    postDataList.Add(new PostData((Dictionary<string, object>)_list[i]));
+                    PostData _post = new PostData(_list[i] as Dictionary<string, object>);
+                    if (_post.isKnown)
+                    {
+                        postDataList.Add(_post);
+                    }
                 }
             }
 

@@ -40,8 +40,8 @@ public class RoomStageMgr : MonoSingletonBase<RoomStageMgr>
 		ResetLookModel();
 		SpawnCollect();
 
-		// The first check runs on the first frame.
-		m_blackSeedTime = blackseed_check_time;
+		// The first check comes one full interval after entering the room.
+		m_blackSeedTime = 0f;
 
 		// The box is offered until it is opened once in this session.
 		if( null != randomBox )

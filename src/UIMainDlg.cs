@@ -95,6 +95,8 @@ public class UIMainDlg : MonoBehaviour
         Instance = this;
 
         GameBaseMgr.Instance.CheckLoad();
+        // Coming back to the main menu a day after the last daily reward completes that mission.
+        XcSingleton<GameInfoMgr>.Instance.misstionData.CheckDayReward();
 
         for (int i = 0; null != btnStageGroup && i < btnStageGroup.Length; i++)
         {

@@ -244,6 +244,8 @@ public class UIRoomShopItem : UIListItem
 
             GameInfoMgr.Instance.shopData.AddBuyData(m_record.index);
         }
+        GameInfoMgr.Instance.gameData.Save();
+        GameInfoMgr.Instance.shopData.Save();
         if (m_record.shop_type == eSHOP_TYPE.MUSHROOM)
         {
             GameInfoMgr.Instance.misstionData.CheckMisstion(eMISSTION_TYPE.have_mushroom);
@@ -251,6 +253,7 @@ public class UIRoomShopItem : UIListItem
         }
         else if (m_record.shop_type == eSHOP_TYPE.CHAR)
         {
+            GameInfoMgr.Instance.misstionData.CheckMisstion(eMISSTION_TYPE.have_user);
             GameInfoMgr.Instance.misstionData.CheckMisstion(eMISSTION_TYPE.user_total_lv);
         }
 

@@ -29,6 +29,8 @@ namespace GameServer
         static List<Dictionary<string, string>> s_bugs = new List<Dictionary<string, string>>();
         static List<Dictionary<string, string>> s_receipts = new List<Dictionary<string, string>>();
         static long s_nextPostID = 1;
+        // Test answers: path -> the body its next request gets instead of the stand-in's own.
+        static Dictionary<string, string> s_scripted = new Dictionary<string, string>();
 
         static readonly string[] SaveKeys = { "gameData", "shopData", "collectData", "misstionData" };
 
@@ -39,7 +41,7 @@ namespace GameServer
             {
                 if (s_listener != null)
                     return s_url;
-                s_users.Clear(); s_bugs.Clear(); s_receipts.Clear();
+                s_users.Clear(); s_bugs.Clear(); s_receipts.Clear(); s_scripted.Clear();
                 s_nextPostID = 1;
                 while (s_listener == null)
                 {
@@ -58,6 +60,13 @@ namespace GameServer
                 thread.Start(s_listener);
                 return s_url;
             }
+        }
+
+        /// <summary>For tests: the next request to this path (e.g. "/user/loadData") gets this body, status 200.</summary>
+        public static void AnswerNext(string path, string body)
+        {
+            lock (s_lock)
+                s_scripted[path] = body;
         }
 
         public static void Stop()
@@ -80,11 +89,13 @@ namespace GameServer
                 HttpListenerContext ctx;
                 try { ctx = listener.GetContext(); }
                 catch (Exception) { return; }   // closed by Stop
-                Dictionary<string, object> answer;
+                Dictionary<string, object> answer = null;
+                string scripted;
                 lock (s_lock)
-                    answer = Answer(ctx.Request);
-                byte[] body = Encoding.UTF8.GetBytes(answer == null ? "{\"result\":404}" : JsonSerializer.Serialize(answer));
-                ctx.Response.StatusCode = answer == null ? 404 : 200;
+                    if (!s_scripted.Remove(ctx.Request.Url.AbsolutePath.TrimEnd('/'), out scripted))
+                        answer = Answer(ctx.Request);
+                byte[] body = Encoding.UTF8.GetBytes(scripted ?? (answer == null ? "{\"result\":404}" : JsonSerializer.Serialize(answer)));
+                ctx.Response.StatusCode = scripted != null || answer != null ? 200 : 404;
                 ctx.Response.ContentType = "application/json; charset=utf-8";
                 try { ctx.Response.OutputStream.Write(body, 0, body.Length); ctx.Response.Close(); }
                 catch (Exception) { }
