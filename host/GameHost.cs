@@ -142,6 +142,8 @@ public partial class GameHost
 		Toggle toggle = null == button ? Find<Toggle>(name, nth) : null;
 		if (null != button && false == button.interactable)
 			EngineHost.Print("host", name + " is not interactable");
+		else if (null != button && null != UICover.Over(button.gameObject))
+			EngineHost.Print("host", name + " is covered by " + UICover.Over(button.gameObject).name);
 		else if (null != button)
 			button.onClick.Invoke();
 		else if (null != toggle)
@@ -206,6 +208,9 @@ public partial class GameHost
 			string wave = null == stage ? "" : string.Format(CultureInfo.InvariantCulture, "  wave {0}/{1}  stars {2}  time {3:0.0}/{4:0}",
 				logic.getWaveIdx + 1, stage.stageWaveList.Length, logic.getStar, logic.playTime, logic.maxPlayTime);
 			EngineHost.Print("show", "logic " + logic.getLogicMgr.getCurStateType + (logic.isPause ? " (paused)" : "") + wave);
+			if (null != stage && null != logic.cameraParent)
+				EngineHost.Print("show", string.Format(CultureInfo.InvariantCulture, "camera turn {0:0.0} height {1:0.0}",
+					logic.cameraParent.eulerAngles.y, logic.cameraParent.position.y));
 		}
 		EngineHost.Print("show", string.Format(CultureInfo.InvariantCulture, "gold {0}  seed {1}  sunshine {2:0.0}",
 			info.gameData.getGold, info.gameData.getSeed, (float)info.gameData.sunshine));
@@ -223,8 +228,10 @@ public partial class GameHost
 			if (null != roomTalk || null != stageTalk)
 				EngineHost.Print("show", "talk " + (null != roomTalk ? roomTalk.textTalk : stageTalk.textTalk).text.Replace("\n", " "));
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-				if (mb.GetType().Name.EndsWith("Dlg") && Array.IndexOf(s_screens, mb.GetType()) < 0)
+				if ((mb.GetType().Name.EndsWith("Dlg") || mb is UILightAction || mb is UIPoisonAction || mb is UIIceAction) && Array.IndexOf(s_screens, mb.GetType()) < 0)
 					open.Add(go.name);
+				else if (mb is UIReadyCount count)
+					open.Add(go.name + " " + count.textText.text);
 		}
 		if (null != MonoSingletonBase<UIMsgBoxMgr>.instance && null != MonoSingletonBase<UIMsgBoxMgr>.instance.loading)
 			open.Add("loading");

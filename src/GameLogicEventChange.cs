@@ -10,6 +10,8 @@ public class GameLogicEventChange : FsmState<eGAME_LOGIC>
 	public override void Enter()
 	{
 		UIPlayDlg.instance.CloseCurtain();
+		UIPlayDlg.instance.CloseTimeOverWaring();
+		UIPlayDlg.instance.StopTrap();
 	}
 	public override void Update()
 	{

@@ -3,8 +3,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A gauge of use points: each use takes useAmount, and it can be used while at least useAmount
-/// is left. With isAuto it refills by speed per second up to maxAmount (the play scene's tap
-/// gauge, where missed taps drain it); otherwise the owner sets the amount (the room's sunshine).
+/// is left. With isAuto it refills by speed per second of unpaused play up to maxAmount (the play
+/// scene's tap gauge, where missed taps drain it); otherwise the owner sets the amount (the room's
+/// sunshine).
 /// </summary>
 public class UITimeGauage : MonoBehaviour
 {
@@ -47,6 +48,8 @@ public class UITimeGauage : MonoBehaviour
 	void Update()
 	{
 		if (false == isAuto || speed <= 0f || m_amount >= maxAmount)
+			return;
+		if (null != GameLogicMgr.instance && GameLogicMgr.instance.isPause)
 			return;
 		SetAmount(m_amount + speed * Time.deltaTime);
 	}

@@ -17,13 +17,15 @@ public class UITutorialPopupDlg : MonoSingletonBase<UITutorialPopupDlg>
 	public Button btnClose;
 
 	/// <summary>
-	/// Opens the popup for _state under _parent unless it was seen before (kept in PlayerPrefs)
-	/// or a popup is already open.
+	/// Opens the popup for _state under _parent unless it was seen before or a popup is already
+	/// open. The seen popups are bits of PlayerPrefs "tutorial", which the option dialog's
+	/// tutorial button sets back to 0.
 	/// </summary>
 	public static void Checking(Transform _parent, eSTATE _state)
 	{
-		string key = "tutorial_popup_" + _state;
-		if (1 == PlayerPrefs.GetInt(key, 0))
+		int seen = PlayerPrefs.GetInt("tutorial", 0);
+		int bit = 1 << (int)_state;
+		if (0 != (seen & bit))
 			return;
 		if (null != instance)
 			return;
@@ -39,7 +41,7 @@ public class UITutorialPopupDlg : MonoSingletonBase<UITutorialPopupDlg>
 		}
 
 		dlg.Open(_state);
-		PlayerPrefs.SetInt(key, 1);
+		PlayerPrefs.SetInt("tutorial", seen | bit);
 		PlayerPrefs.Save();
 	}
 
