@@ -1,33 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// Poison trap overlay: while open camera drags go the other way (GameLogicMgr asks
-/// UIPlayDlg.IsPoisonAction). Closes itself after actionTime seconds of unpaused play.
+/// UIPlayDlg.IsPoisonAction).
 /// </summary>
-public class UIPoisonAction : UIBaseDlg
+public class UIPoisonAction : UITrapAction
 {
-	public float actionTime = 5f;
-
-	float m_time = 0f;
-
-	public override void Open()
-	{
-		base.Open();
-		m_time = 0f;
-	}
-
-	void Update()
-	{
-		if (null != GameLogicMgr.instance && GameLogicMgr.instance.isPause)
-			return;
-
-		m_time += Time.deltaTime;
-		if (m_time < actionTime)
-			return;
-
-		Close();
-		if (null != UIPlayDlg.instance && false == UIPlayDlg.instance.IsIceAction()
-			&& false == UIPlayDlg.instance.IsLightAction() && false == UIPlayDlg.instance.IsPoisonAction())
-			UIPlayDlg.instance.StopTrap();
-	}
 }
