@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public partial class GameHost
 {
+	public const int TutorialMap = 900;
+
 	/// <summary>
 	/// EngineHost.SceneBuilder: every other name is a stage scene (a MapRecord.path).
 	/// </summary>
@@ -16,15 +18,7 @@ public partial class GameHost
 		case "RoomScene": BuildRoom(); break;
 		case "TutorialScene":
 			// The scene plays the tables' tutorial map.
-			for (int i = 0; i < 10000; i++)
-			{
-				MapRecord map = XcSingleton<TableMgr>.Instance.mapTable.GetRecord(i);
-				if (null != map && map.type_kind == eMAP_KIND.tutorial)
-				{
-					GameBaseMgr.Instance.SetMapRecord(i);
-					break;
-				}
-			}
+			GameBaseMgr.Instance.SetMapRecord(TutorialMap);
 			BuildStage(name);
 			break;
 		default: BuildStage(name); break;

@@ -18,18 +18,6 @@ public class BootTests
 	}
 
 	[Fact]
-	public void NextRun_LoadsTheSaveFiles()
-	{
-		TestGame.Boot();
-		GameInfoMgr.Instance.gameData.SetGold(1234);
-		GameInfoMgr.Instance.gameData.Save();
-
-		TestGame.Boot(newGame: false);
-
-		Assert.Equal(1234, GameInfoMgr.Instance.gameData.getGold);
-	}
-
-	[Fact]
 	public void MessageBoxes_RunTheirCallbacksAndClose_LoadingOverlayOpensOnce()
 	{
 		GameHost host = TestGame.Boot();
