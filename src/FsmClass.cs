@@ -12,8 +12,6 @@ public class FsmClass<T>
 
 	public void AddFsm(FsmState<T> _state)
 	{
-		if (null == _state)
-			return;
 		m_stateList[_state.getStateType] = _state;
 	}
 

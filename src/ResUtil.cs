@@ -26,8 +26,6 @@ public static class ResUtil
 	/// </summary>
 	public static Transform FindName(Transform _root, string _name)
 	{
-		if (null == _root)
-			return null;
 		if (_root.name == _name)
 			return _root;
 
@@ -45,8 +43,6 @@ public static class ResUtil
 	/// </summary>
 	public static void SetChildLayer(Transform _root, string _layerName)
 	{
-		if (null == _root)
-			return;
 		int layer = LayerMask.NameToLayer(_layerName);
 		SetLayer(_root, layer);
 	}

@@ -25,16 +25,11 @@ public class TableRow
     public static List<TableRow> Load(string _name)
     {
         TextAsset vAsset = Resources.Load<TextAsset>("Table/" + _name);
-        if (null == vAsset)
-        {
-            Debug.LogError("TableRow::Load()[ no table : " + _name);
-            return new List<TableRow>();
-        }
         return Parse(vAsset.text);
     }
 
     /// <summary>
-    /// The first line is the header; empty lines and lines starting with '#' are skipped.
+    /// The first line is the header; empty lines are skipped.
     /// </summary>
     public static List<TableRow> Parse(string _text)
     {
@@ -44,7 +39,7 @@ public class TableRow
 
         for (int i = 0; i < vLines.Length; ++i)
         {
-            if (vLines[i].Trim().Length == 0 || vLines[i].StartsWith("#"))
+            if (vLines[i].Trim().Length == 0)
             {
                 continue;
             }
@@ -88,8 +83,7 @@ public class TableRow
 
     public bool GetBool(string _key)
     {
-        string vValue = GetString(_key);
-        return vValue == "1" || vValue.ToLowerInvariant() == "true";
+        return GetString(_key) == "1";
     }
 
     public T GetEnum<T>(string _key) where T : struct

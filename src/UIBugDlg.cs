@@ -22,15 +22,15 @@ public class UIBugDlg : UIBaseDlg
         if (HttpMgr.Instance.isConnecting)
             return;
 
-        string dest = null != inputDest ? inputDest.text.Trim() : string.Empty;
+        string dest = inputDest.text.Trim();
         if (dest.Length == 0)
             return;
 
         Http_bugAdd bugAdd = HttpMgr.Instance.bugAdd;
         bugAdd.dest = dest;
-        bugAdd.email = null != inputEmail ? inputEmail.text : string.Empty;
+        bugAdd.email = inputEmail.text;
         bugAdd.BugType = 0;
-        for (int i = 0; null != toggleBugType && i < toggleBugType.Length; i++)
+        for (int i = 0; i < toggleBugType.Length; i++)
         {
             if (toggleBugType[i].isOn)
             {
@@ -41,22 +41,15 @@ public class UIBugDlg : UIBaseDlg
 
         MonoSingletonBase<UIMsgBoxMgr>.instance.OpenLoading();
         HttpMgr.Instance.SendHttp(bugAdd);
-        if (null != inputDest)
-            inputDest.text = string.Empty;
+        inputDest.text = string.Empty;
         Close();
     }
 
     void Awake()
     {
-        if (null != btnSend)
-        {
-            btnSend.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnSend.onClick.AddListener(OnClick_Send);
-        }
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
-            btnClose.onClick.AddListener(Close);
-        }
+        btnSend.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnSend.onClick.AddListener(OnClick_Send);
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
+        btnClose.onClick.AddListener(Close);
     }
 }

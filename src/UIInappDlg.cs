@@ -9,10 +9,7 @@ public class UIInappDlg : UIBaseDlg
 
 	void Awake()
 	{
-		if (null != btnClose)
-		{
-			btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-			btnClose.onClick.AddListener(Close);
-		}
+		btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+		btnClose.onClick.AddListener(Close);
 	}
 }

@@ -23,10 +23,7 @@ public class UIInappHomeSlot : MonoBehaviour
 
     public virtual void SetDisable(bool _is)
     {
-        if (null != btnClick)
-        {
-            btnClick.interactable = !_is;
-        }
+        btnClick.interactable = !_is;
     }
 
     public virtual void OnClick_Enter()
@@ -36,9 +33,6 @@ public class UIInappHomeSlot : MonoBehaviour
 
     protected virtual void Awake()
     {
-        if (null != btnClick)
-        {
-            btnClick.onClick.AddListener(OnClick_Enter);
-        }
+        btnClick.onClick.AddListener(OnClick_Enter);
     }
 }

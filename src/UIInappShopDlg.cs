@@ -67,25 +67,13 @@ public class UIInappShopDlg : MonoBehaviour
 
     private void Awake()
     {
-        if (null != btnHome)
-        {
-            btnHome.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnHome.onClick.AddListener(OnClick_Home);
-        }
-        if (null != btnMushroom)
-        {
-            btnMushroom.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnMushroom.onClick.AddListener(OnClick_Mushroom);
-        }
-        if (null != btnChar)
-        {
-            btnChar.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnChar.onClick.AddListener(OnClick_Char);
-        }
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnClose.onClick.AddListener(OnClick_Close);
-        }
+        btnHome.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnHome.onClick.AddListener(OnClick_Home);
+        btnMushroom.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnMushroom.onClick.AddListener(OnClick_Mushroom);
+        btnChar.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnChar.onClick.AddListener(OnClick_Char);
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnClose.onClick.AddListener(OnClick_Close);
     }
 }

@@ -20,21 +20,15 @@ public class UILanguageDlg : UIBaseDlg
 
     void Awake()
     {
-        if (null != btnLanguage)
+        for (int i = 0; i < btnLanguage.Length; i++)
         {
-            for (int i = 0; i < btnLanguage.Length; i++)
-            {
-                // A copy per button, since the lambda would otherwise see the loop's last value.
-                int _index = i;
-                btnLanguage[i].onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-                btnLanguage[i].onClick.AddListener(() => OnClick_Language(_index));
-            }
+            // A copy per button, since the lambda would otherwise see the loop's last value.
+            int _index = i;
+            btnLanguage[i].onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+            btnLanguage[i].onClick.AddListener(() => OnClick_Language(_index));
         }
 
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
-            btnClose.onClick.AddListener(Close);
-        }
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
+        btnClose.onClick.AddListener(Close);
     }
 }

@@ -11,7 +11,6 @@ public class UILightAction : UITrapAction
 	{
 		if (_isShow)
 			Open();
-		if (null != imgSmog)
-			imgSmog.SetActive(_isShow);
+		imgSmog.SetActive(_isShow);
 	}
 }

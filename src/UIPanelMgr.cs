@@ -20,36 +20,19 @@ public class UIPanelMgr : MonoSingletonBase<UIPanelMgr>
 
     public void OpenRewardPanel(eENTITY_REWARD_TYPE _type, GameObject _target, long _count)
     {
-        if (null == rewardPanel)
+        for (int i = 0; i < imgReward.Length; i++)
         {
-            return;
+            imgReward[i].SetActive(i == (int)_type);
         }
 
-        if (null != imgReward)
-        {
-            for (int i = 0; i < imgReward.Length; i++)
-            {
-                if (null != imgReward[i])
-                {
-                    imgReward[i].SetActive(i == (int)_type);
-                }
-            }
-        }
-
-        if (null != textReward)
-        {
-            textReward.text = "+" + MathUtil.GetGoldString(_count);
-        }
+        textReward.text = "+" + MathUtil.GetGoldString(_count);
 
         // The creature's screen point becomes the panel's place on the UI camera; the panel keeps
         // its own depth.
-        if (null != _target && null != uiCamera && null != Camera.main)
-        {
-            Vector3 screenPos = Camera.main.WorldToScreenPoint(_target.transform.position);
-            Vector3 pos = uiCamera.ScreenToWorldPoint(screenPos);
-            pos.z = rewardPanel.transform.position.z;
-            rewardPanel.transform.position = pos;
-        }
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(_target.transform.position);
+        Vector3 pos = uiCamera.ScreenToWorldPoint(screenPos);
+        pos.z = rewardPanel.transform.position.z;
+        rewardPanel.transform.position = pos;
 
         // Turning it off and on restarts it when a second reward comes while it is still shown.
         rewardPanel.SetActive(false);
@@ -59,7 +42,7 @@ public class UIPanelMgr : MonoSingletonBase<UIPanelMgr>
 
     void Update()
     {
-        if (null == rewardPanel || false == rewardPanel.activeSelf)
+        if (false == rewardPanel.activeSelf)
         {
             return;
         }

@@ -21,14 +21,9 @@ public class UIScreenShotDlg : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        if (null == hideList)
-        {
-            return;
-        }
-
         for (int i = 0; i < hideList.Length; i++)
         {
-            if (null != hideList[i] && hideList[i].activeSelf)
+            if (hideList[i].activeSelf)
             {
                 hideList[i].SetActive(false);
                 m_hiddenList.Add(hideList[i]);
@@ -43,20 +38,14 @@ public class UIScreenShotDlg : MonoBehaviour
         // Only what Open hid comes back.
         for (int i = 0; i < m_hiddenList.Count; i++)
         {
-            if (null != m_hiddenList[i])
-            {
-                m_hiddenList[i].SetActive(true);
-            }
+            m_hiddenList[i].SetActive(true);
         }
         m_hiddenList.Clear();
     }
 
     private void Awake()
     {
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnClose.onClick.AddListener(Close);
-        }
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnClose.onClick.AddListener(Close);
     }
 }

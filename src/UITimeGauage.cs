@@ -33,8 +33,7 @@ public class UITimeGauage : MonoBehaviour
 	public void SetAmount(float _amount)
 	{
 		m_amount = Mathf.Clamp(_amount, 0f, maxAmount);
-		if (null != imgGauage)
-			imgGauage.fillAmount = maxAmount > 0f ? m_amount / maxAmount : 0f;
+		imgGauage.fillAmount = m_amount / maxAmount;
 	}
 
 	/// <summary>
@@ -49,7 +48,7 @@ public class UITimeGauage : MonoBehaviour
 	{
 		if (false == isAuto || speed <= 0f || m_amount >= maxAmount)
 			return;
-		if (null != GameLogicMgr.instance && GameLogicMgr.instance.isPause)
+		if (GameLogicMgr.instance.isPause)
 			return;
 		SetAmount(m_amount + speed * Time.deltaTime);
 	}

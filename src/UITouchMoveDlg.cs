@@ -29,10 +29,8 @@ public class UITouchMoveDlg : UIBaseDlg
     /// </summary>
     private void ResetText()
     {
-        if (null != textMove)
-            textMove.text = (ObscuredPrefs.GetInt("movedelta", 2) + 1).ToString();
-        if (null != textRot)
-            textRot.text = (ObscuredPrefs.GetInt("rotDelta", 2) + 1).ToString();
+        textMove.text = (ObscuredPrefs.GetInt("movedelta", 2) + 1).ToString();
+        textRot.text = (ObscuredPrefs.GetInt("rotDelta", 2) + 1).ToString();
     }
 
     /// <summary>
@@ -50,30 +48,15 @@ public class UITouchMoveDlg : UIBaseDlg
 
     void Awake()
     {
-        if (null != btnMoveDown)
-        {
-            btnMoveDown.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnMoveDown.onClick.AddListener(() => AddLevel("movedelta", -1));
-        }
-        if (null != btnMoveUp)
-        {
-            btnMoveUp.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnMoveUp.onClick.AddListener(() => AddLevel("movedelta", 1));
-        }
-        if (null != btnRotDown)
-        {
-            btnRotDown.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnRotDown.onClick.AddListener(() => AddLevel("rotDelta", -1));
-        }
-        if (null != btnRotUp)
-        {
-            btnRotUp.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnRotUp.onClick.AddListener(() => AddLevel("rotDelta", 1));
-        }
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
-            btnClose.onClick.AddListener(Close);
-        }
+        btnMoveDown.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnMoveDown.onClick.AddListener(() => AddLevel("movedelta", -1));
+        btnMoveUp.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnMoveUp.onClick.AddListener(() => AddLevel("movedelta", 1));
+        btnRotDown.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnRotDown.onClick.AddListener(() => AddLevel("rotDelta", -1));
+        btnRotUp.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnRotUp.onClick.AddListener(() => AddLevel("rotDelta", 1));
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlaySoundKey);
+        btnClose.onClick.AddListener(Close);
     }
 }

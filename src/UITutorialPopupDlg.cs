@@ -61,10 +61,7 @@ public class UITutorialPopupDlg : MonoSingletonBase<UITutorialPopupDlg>
 	public override void Awake()
 	{
 		base.Awake();
-		if (null != btnClose)
-		{
-			btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-			btnClose.onClick.AddListener(OnClick_Close);
-		}
+		btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+		btnClose.onClick.AddListener(OnClick_Close);
 	}
 }

@@ -36,10 +36,7 @@ public class UIUserListDlg : MonoBehaviour
 
     private void Awake()
     {
-        if (null != btnClose)
-        {
-            btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
-            btnClose.onClick.AddListener(OnClick_Close);
-        }
+        btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
+        btnClose.onClick.AddListener(OnClick_Close);
     }
 }

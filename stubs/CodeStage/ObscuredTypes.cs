@@ -1,6 +1,5 @@
 // Stand-in for CodeStage Anti-Cheat Toolkit's obscured types: the value is kept XOR-masked with a random key in memory.
 using System;
-using System.Globalization;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
@@ -12,7 +11,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	}
 
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>
+	public struct ObscuredInt
 	{
 		int m_key;
 		int m_masked;
@@ -24,16 +23,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.Value; }
 		public static ObscuredInt operator ++(ObscuredInt value) { return new ObscuredInt(value.Value + 1); }
-		public static ObscuredInt operator --(ObscuredInt value) { return new ObscuredInt(value.Value - 1); }
 
-		public bool Equals(ObscuredInt other) { return Value == other.Value; }
-		public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
-		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
 	}
 
 	[Serializable]
-	public struct ObscuredLong : IEquatable<ObscuredLong>
+	public struct ObscuredLong
 	{
 		long m_key;
 		long m_masked;
@@ -44,18 +39,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredLong(long value) { return new ObscuredLong(value); }
 		public static implicit operator long(ObscuredLong value) { return value.Value; }
-		public static ObscuredLong operator ++(ObscuredLong value) { return new ObscuredLong(value.Value + 1); }
-		public static ObscuredLong operator --(ObscuredLong value) { return new ObscuredLong(value.Value - 1); }
 
-		public bool Equals(ObscuredLong other) { return Value == other.Value; }
-		public override bool Equals(object obj) { return obj is ObscuredLong o && Equals(o); }
-		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
 	}
 
 	// The float's bits are masked.
 	[Serializable]
-	public struct ObscuredFloat : IEquatable<ObscuredFloat>
+	public struct ObscuredFloat
 	{
 		int m_key;
 		int m_masked;
@@ -66,17 +56,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
 		public static implicit operator float(ObscuredFloat value) { return value.Value; }
-		public static ObscuredFloat operator ++(ObscuredFloat value) { return new ObscuredFloat(value.Value + 1f); }
 		public static ObscuredFloat operator --(ObscuredFloat value) { return new ObscuredFloat(value.Value - 1f); }
 
-		public bool Equals(ObscuredFloat other) { return Value.Equals(other.Value); }
-		public override bool Equals(object obj) { return obj is ObscuredFloat o && Equals(o); }
-		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
 	}
 
 	[Serializable]
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		int m_key;
 		int m_masked;
@@ -88,15 +74,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool value) { return value.Value; }
 
-		public bool Equals(ObscuredBool other) { return Value == other.Value; }
-		public override bool Equals(object obj) { return obj is ObscuredBool o && Equals(o); }
-		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
 	}
 
 	// Each character is masked; a null string stays null.
 	[Serializable]
-	public sealed class ObscuredString : IEquatable<ObscuredString>
+	public sealed class ObscuredString
 	{
 		readonly char m_key;
 		readonly char[] m_masked;
@@ -122,10 +105,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
 		public static implicit operator string(ObscuredString value) { return ReferenceEquals(value, null) ? null : value.Value; }
-
-		public bool Equals(ObscuredString other) { return !ReferenceEquals(other, null) && Value == other.Value; }
-		public override bool Equals(object obj) { return Equals(obj as ObscuredString); }
-		public override int GetHashCode() { return Value.GetHashCode(); }
-		public override string ToString() { return Value; }
 	}
 }

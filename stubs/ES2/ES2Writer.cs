@@ -1,7 +1,6 @@
 // Stand-in for Easy Save 2's ES2Writer: collects tagged values, written to the file by Save.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 
 public sealed class ES2Writer : IDisposable
@@ -19,17 +18,10 @@ public sealed class ES2Writer : IDisposable
 		m_tags[tag] = JsonSerializer.Serialize(value);
 	}
 
-	// keepOtherTags: tags already in the file that were not written here are kept; otherwise the file holds only these tags.
+	// The only caller passes keepOtherTags false: the file then holds only these tags.
 	public void Save(bool keepOtherTags)
 	{
-		Dictionary<string, string> tags = m_tags;
-		if (keepOtherTags && File.Exists(m_file.m_file))
-		{
-			tags = m_file.Load();
-			foreach (KeyValuePair<string, string> t in m_tags)
-				tags[t.Key] = t.Value;
-		}
-		m_file.Store(tags);
+		m_file.Store(m_tags);
 	}
 
 	// Nothing is written without Save.

@@ -27,7 +27,6 @@ namespace GameServer
         static string s_url;
         static List<User> s_users = new List<User>();
         static List<Dictionary<string, string>> s_bugs = new List<Dictionary<string, string>>();
-        static List<Dictionary<string, string>> s_receipts = new List<Dictionary<string, string>>();
         static long s_nextPostID = 1;
         // Test answers: path -> the body its next request gets instead of the stand-in's own.
         static Dictionary<string, string> s_scripted = new Dictionary<string, string>();
@@ -41,7 +40,7 @@ namespace GameServer
             {
                 if (s_listener != null)
                     return s_url;
-                s_users.Clear(); s_bugs.Clear(); s_receipts.Clear(); s_scripted.Clear();
+                s_users.Clear(); s_bugs.Clear(); s_scripted.Clear();
                 s_nextPostID = 1;
                 while (s_listener == null)
                 {
@@ -221,10 +220,8 @@ namespace GameServer
                 }
                 case "/inapp/add":
                 {
-                    User user = FindUser(form);
-                    if (user == null)
+                    if (FindUser(form) == null)
                         return Result(100);
-                    s_receipts.Add(form);
                     return Result(0);
                 }
             }
@@ -239,36 +236,15 @@ namespace GameServer
             };
         }
 
-        /// <summary>Fields of a url-encoded or multipart POST body, plus the query string.</summary>
+        /// <summary>Fields of a url-encoded POST body (the client sends no others).</summary>
         static Dictionary<string, string> ReadForm(HttpListenerRequest request)
         {
             var form = new Dictionary<string, string>();
-            foreach (string key in request.QueryString.AllKeys)
-                if (key != null)
-                    form[key] = request.QueryString[key];
             if (!request.HasEntityBody)
                 return form;
             string body;
             using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
                 body = reader.ReadToEnd();
-            string type = request.ContentType ?? "";
-            int b = type.IndexOf("boundary=", StringComparison.Ordinal);
-            if (type.StartsWith("multipart/form-data") && b >= 0)
-            {
-                string boundary = "--" + type.Substring(b + 9).Trim('"');
-                foreach (string part in body.Split(boundary))
-                {
-                    int n = part.IndexOf("name=", StringComparison.Ordinal);
-                    int end = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                    if (n < 0 || end < n)
-                        continue;
-                    // The name may be quoted or not: name="GameUserID" or name=GameUserID.
-                    string name = part.Substring(n + 5).Split(';', '\r')[0].Trim('"');
-                    string value = part.Substring(end + 4);
-                    form[name] = value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value;
-                }
-                return form;
-            }
             foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = pair.IndexOf('=');

@@ -4,8 +4,7 @@ using UnityEngine;
 
 public enum GADBannerSize
 {
-    BANNER,
-    SMART_BANNER
+    BANNER
 }
 
 public class AndroidAdMobController : SA.Common.Pattern.Singleton<AndroidAdMobController>

@@ -3,36 +3,29 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Loop = 2 }
 
 	public class AnimationClip : Object
 	{
-		// Unity derives the length from the curves; here the host sets it.
-		public float length { get; set; } = 1f;
+		// Unity derives the length from the curves; the art is missing here, so every clip lasts a second.
+		public float length { get { return 1f; } }
 		public WrapMode wrapMode { get; set; }
 	}
 
 	public class AnimationState
 	{
-		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
 		public bool enabled { get; set; }
-		public WrapMode wrapMode { get; set; }
-		public float length { get { return clip != null ? clip.length : 1f; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip { get; set; }
-		public bool playAutomatically { get; set; } = true;
-		public WrapMode wrapMode { get; set; }
 
 		public bool isPlaying { get { foreach (AnimationState s in m_states.Values) if (s.enabled) return true; return false; } }
-		public bool IsPlaying(string name) { AnimationState s; return m_states.TryGetValue(name, out s) && s.enabled; }
 
 		// A name without a clip gets a state of the default length (the art is missing here).
 		public AnimationState this[string name] { get { return State(name); } }
@@ -41,7 +34,7 @@ namespace UnityEngine
 			AnimationState s;
 			if (!m_states.TryGetValue(name, out s))
 			{
-				s = new AnimationState { name = name, clip = clip != null && clip.name == name ? clip : null };
+				s = new AnimationState { clip = clip != null && clip.name == name ? clip : null };
 				m_states[name] = s;
 			}
 			return s;
@@ -67,21 +60,11 @@ namespace UnityEngine
 			foreach (AnimationState o in m_states.Values) o.enabled = false;
 			AnimationState s = State(name);
 			s.enabled = true;
-			s.time = s.speed < 0 ? s.length : 0f;
+			s.time = 0f;
 			return true;
 		}
 		// No blending here: the new clip starts at once.
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void Stop() { foreach (AnimationState s in m_states.Values) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s; if (m_states.TryGetValue(name, out s)) { s.enabled = false; s.time = 0f; } }
-
-		WrapMode ModeOf(AnimationState s)
-		{
-			if (s.wrapMode != WrapMode.Default) return s.wrapMode;
-			if (s.clip != null && s.clip.wrapMode != WrapMode.Default) return s.clip.wrapMode;
-			return wrapMode;
-		}
 
 		void Advance(float dt)
 		{
@@ -89,12 +72,9 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				float len = s.length;
-				bool over = s.speed >= 0 ? s.time >= len : s.time <= 0f;
-				if (!over) continue;
-				WrapMode m = ModeOf(s);
-				if (m == WrapMode.Loop || m == WrapMode.PingPong) s.time = len > 0 ? Mathf.Repeat(s.time, len) : 0f;
-				else if (m == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0f, len);
+				// Every clip lasts a second (see AnimationClip.length).
+				if (s.time < 1f) continue;
+				if (s.clip != null && s.clip.wrapMode == WrapMode.Loop) s.time = Mathf.Repeat(s.time, 1f);
 				else { s.enabled = false; s.time = 0f; }
 			}
 		}
@@ -104,12 +84,12 @@ namespace UnityEngine
 			foreach (Animation a in EngineHost.LiveComponents<Animation>()) if (a.enabled) a.Advance(dt);
 		}
 
-		internal override void EngineEnable() { if (playAutomatically && clip != null && !isPlaying) Play(); }
+		internal override void EngineEnable() { if (clip != null && !isPlaying) Play(); }
 		internal override void EngineCopied(Component original)
 		{
 			Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 			foreach (KeyValuePair<string, AnimationState> p in ((Animation)original).m_states)
-				states[p.Key] = new AnimationState { name = p.Key, clip = p.Value.clip, speed = p.Value.speed, wrapMode = p.Value.wrapMode };
+				states[p.Key] = new AnimationState { clip = p.Value.clip, speed = p.Value.speed };
 			m_states = states;
 		}
 	}

@@ -8,10 +8,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		byte[] m_bytes;
-		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
-		public byte[] bytes { get { return m_bytes; } }
 	}
 
 	public class Texture : Object
@@ -20,7 +18,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	// A blank image: there is no frame buffer, so a capture stays black.
 	public class Texture2D : Texture

@@ -1,9 +1,9 @@
 // Stand-in for Unity's AudioSource and AudioClip (the engine is not available here): no device, playing is printed.
 namespace UnityEngine
 {
+	// The sound files are missing here: every clip plays for one second.
 	public class AudioClip : Object
 	{
-		public float length { get; set; } = 1f;
 	}
 
 	public class AudioSource : Behaviour
@@ -12,22 +12,14 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
-
-		bool Audible { get { return !mute && volume > 0f; } }
 
 		public void Play()
 		{
 			if (clip == null) return;
 			isPlaying = true;
-			m_left = clip.length;
-			if (Audible) EngineHost.Print("sound", clip.name + (loop ? " (loop)" : ""));
-		}
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null && Audible && volumeScale > 0f) EngineHost.Print("sound", clip.name);
+			m_left = 1f;
+			if (volume > 0f) EngineHost.Print("sound", clip.name + (loop ? " (loop)" : ""));
 		}
 		public void Stop() { isPlaying = false; }
 

@@ -5,10 +5,10 @@ namespace UnityEngine
 	{
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float aspect { get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; } }
+		// Unity's defaults; nothing here changes them.
+		const float fieldOfView = 60f;
+		const float nearClipPlane = 0.3f;
+		float aspect { get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; } }
 
 		// The first active, enabled camera tagged "MainCamera".
 		public static Camera main

@@ -6,12 +6,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float m_seconds;
-		public WaitForSeconds(float seconds) { m_seconds = seconds; }
-	}
-
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	// A coroutine that yields one of these waits while keepWaiting is true.
@@ -20,7 +14,7 @@ namespace UnityEngine
 		public abstract bool keepWaiting { get; }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
+		public void Reset() { }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -29,9 +23,8 @@ namespace UnityEngine
 		internal IEnumerator m_routine;
 		internal bool m_done;
 		internal int m_lastFrame = -1;
-		// What the routine yielded last: null, WaitForSeconds (as a resume time), WaitForEndOfFrame, ...
+		// What the routine yielded last: null, WaitForEndOfFrame, a CustomYieldInstruction, a Coroutine, an AsyncOperation.
 		internal object m_wait;
-		internal float m_resumeTime;
 	}
 
 	internal static class Scheduler
@@ -46,12 +39,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void Stop(Coroutine co) { if (co != null) Finish(co); }
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine co in s_running.ToArray())
-				if (co.m_owner == (object)owner && co.m_routine == routine) Finish(co);
-		}
 		internal static void StopAll(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_running.ToArray())
@@ -70,8 +57,7 @@ namespace UnityEngine
 			if (!more) { Finish(co); return; }
 			object y = co.m_routine.Current;
 			co.m_wait = y;
-			if (y is WaitForSeconds w) co.m_resumeTime = Time.time + w.m_seconds;
-			else if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+			if (y is IEnumerator nested && !(y is CustomYieldInstruction))
 				co.m_wait = Start(co.m_owner, nested);
 		}
 
@@ -79,7 +65,6 @@ namespace UnityEngine
 		{
 			object w = co.m_wait;
 			if (w is WaitForEndOfFrame) return false;
-			if (w is WaitForSeconds) return Time.time >= co.m_resumeTime;
 			if (w is CustomYieldInstruction c) return !c.keepWaiting;
 			if (w is Coroutine inner) return inner.m_done;
 			if (w is AsyncOperation op) return op.isDone;

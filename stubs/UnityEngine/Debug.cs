@@ -6,11 +6,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.Print("log", Convert.ToString(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { EngineHost.Print("warn", Convert.ToString(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { EngineHost.Print("error", Convert.ToString(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { EngineHost.Print("exception", e.ToString()); }
 	}
 }

@@ -44,12 +44,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
-		// Sends OnApplicationPause(paused) to every active behaviour, as the device does on leaving / returning.
-		public static void ApplicationPause(bool paused)
-		{
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) Send(mb, "OnApplicationPause", paused);
-		}
-
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects)

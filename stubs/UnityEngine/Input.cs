@@ -10,9 +10,10 @@ namespace UnityEngine
 		static HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && s_pressed; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
+		// The one pointer is button 0, the only button the game asks about.
+		public static bool GetMouseButton(int button) { return s_pressed; }
+		public static bool GetMouseButtonDown(int button) { return s_down; }
+		public static bool GetMouseButtonUp(int button) { return s_up; }
 		// One finger on the screen while the (only) pointer is pressed.
 		public static int touchCount { get { return s_pressed ? 1 : 0; } }
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
@@ -31,11 +32,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27
 	}
 
 	public static class Screen

@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		internal static Object Copy(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+		internal static Object Copy(Object original, Transform parent)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcRoot = original as GameObject;
@@ -34,13 +34,7 @@ namespace UnityEngine
 			Transform t = root.transform;
 			Transform src = srcRoot.transform;
 			bool srcInScene = !srcRoot.m_isPrefab;
-			if (position.HasValue)
-			{
-				Attach(t, parent);
-				t.position = position.Value;
-				t.rotation = rotation.Value;
-			}
-			else if (parent == null && srcInScene)
+			if (parent == null && srcInScene)
 			{
 				t.m_localPosition = src.position;
 				t.m_localRotation = src.rotation;

@@ -16,9 +16,6 @@ namespace UnityEngine
 			}
 			return Scheduler.Start(this, routine);
 		}
-		public void StopCoroutine(Coroutine routine) { Scheduler.Stop(routine); }
-		public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, routine); }
-		public void StopAllCoroutines() { Scheduler.StopAll(this); }
 
 
 		internal override void EngineEnable() { EngineHost.Send(this, "OnEnable", null); }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 		public int GetInstanceID() { return m_instanceId; }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -44,10 +43,9 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.m_dontDestroy = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (Object o in FindObjectsOfType(type)) return o;
+			foreach (Object o in FindObjectsOfType(typeof(T))) return (T)o;
 			return null;
 		}
 		// Like Unity: only objects active in the hierarchy.
@@ -64,11 +62,7 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Instantiator.Copy(original, null, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Instantiator.Copy(original, parent, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiator.Copy(original, null, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiator.Copy(original, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiator.Copy(original, parent); }
 	}
 }

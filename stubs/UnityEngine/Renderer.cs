@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material m_material;
-		public bool enabled { get; set; } = true;
 		// Unity gives each renderer its own copy on first access; a renderer without one gets a plain material.
 		public Material material
 		{

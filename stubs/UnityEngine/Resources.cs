@@ -8,29 +8,19 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static Dictionary<string, Object> s_placeholders = new Dictionary<string, Object>();
-		static readonly string[] s_textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static Object Load(string path, Type type)
+		// Tables as .txt files from the build's Resources folder; prefabs the host registered; else a placeholder.
+		public static T Load<T>(string path) where T : Object
 		{
 			GameObject prefab;
-			if (typeof(GameObject).IsAssignableFrom(type) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+			if (typeof(T) == typeof(GameObject) && EngineHost.s_prefabs.TryGetValue(path, out prefab) && prefab)
+				return (T)(Object)prefab;
+			if (typeof(T) == typeof(TextAsset))
 			{
-				if (EngineHost.s_prefabs.TryGetValue(path, out prefab) && prefab)
-					return type == typeof(GameObject) || type == typeof(Object) ? prefab : prefab.GetComponent(type);
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+				return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) } : null;
 			}
-			if (type == typeof(TextAsset) || type == typeof(Object))
-			{
-				foreach (string ext in s_textExtensions)
-				{
-					string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-					if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-				}
-				if (type == typeof(TextAsset)) return null;
-			}
-			if (typeof(Component).IsAssignableFrom(type)) return null;
-			return Placeholder(path, type == typeof(Object) ? typeof(GameObject) : type);
+			return (T)Placeholder(path, typeof(T));
 		}
 
 		// Missing art: one blank object per path and type, named after the path.
@@ -46,9 +36,6 @@ namespace UnityEngine
 				EngineHost.MakeTemplate(go);
 				o = go;
 			}
-			else if (type == typeof(Sprite)) o = new Sprite();
-			else if (type == typeof(Texture2D) || type == typeof(Texture)) o = new Texture2D(1, 1);
-			else if (type == typeof(Material)) o = new Material(Shader.Find("Standard"));
 			else o = (Object)Activator.CreateInstance(type, true);
 			o.name = name;
 			s_placeholders[key] = o;

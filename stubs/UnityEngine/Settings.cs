@@ -4,13 +4,14 @@ namespace UnityEngine
 	// Gizmos are editor drawing; a player build (and this host) never calls OnDrawGizmos, so nothing is drawn.
 	public static class Gizmos
 	{
-		public static Color color { get; set; } = Color.white;
+		public static Color color { set { } }
 		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
 	public static class QualitySettings
 	{
-		public static int vSyncCount { get; set; } = 1;
+		// Nothing renders here, so there is no frame pacing to set.
+		public static int vSyncCount { set { } }
 	}
 }

@@ -25,36 +25,23 @@ namespace UnityEngine
 		string m_error;
 		volatile bool m_isDone;
 
-		public WWW(string url) : this(url, (WWWForm)null) { }
-
 		public WWW(string url, WWWForm form)
 		{
-			Start(() =>
-			{
-				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, MapUrl(url));
-				if (form != null)
-					request.Content = new FormUrlEncodedContent(form.m_fields);
-				return request;
-			});
+			Start(() => new HttpRequestMessage(HttpMethod.Post, MapUrl(url)) { Content = new FormUrlEncodedContent(form.m_fields) });
 		}
 
-		// A null body makes a GET; the headers go on the request.
+		// The only caller sends no body: a GET with these headers.
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			Start(() =>
 			{
-				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, MapUrl(url));
-				if (postData != null)
-					request.Content = new ByteArrayContent(postData);
-				if (headers != null)
-					foreach (KeyValuePair<string, string> h in headers)
-						if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value ?? "") && request.Content != null)
-							request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value ?? "");
+				HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, MapUrl(url));
+				foreach (KeyValuePair<string, string> h in headers)
+					request.Headers.TryAddWithoutValidation(h.Key, h.Value ?? "");
 				return request;
 			});
 		}
 
-		public bool isDone { get { return m_isDone; } }
 		// The response body (also on an error status); null until done.
 		public string text { get { return m_text; } }
 		// Null on success; the status line or the failure message otherwise.

@@ -3,7 +3,6 @@ namespace UnityEngine.Advertisements
 {
     public enum ShowResult
     {
-        Failed,
         Skipped,
         Finished
     }
@@ -16,14 +15,14 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool ms_isInitialized = false;
-        static bool ms_isShowing = false;
         static bool ms_ready = true;
         static ShowResult ms_result = ShowResult.Finished;
 
         // The stand-in runs on every platform.
         public static bool isSupported { get { return true; } }
 
-        public static bool isShowing { get { return ms_isShowing; } }
+        // A video ends before Show returns.
+        public static bool isShowing { get { return false; } }
 
         public static void Initialize(string gameId, bool testMode)
         {
@@ -36,22 +35,11 @@ namespace UnityEngine.Advertisements
             return ms_isInitialized && ms_ready;
         }
 
+        // The caller asks IsReady first and passes a result callback.
         public static void Show(string zoneId, ShowOptions options)
         {
-            if (false == IsReady())
-            {
-                EngineHost.Print("ad", "rewarded video failed to show (unity)");
-                if (null != options && null != options.resultCallback)
-                    options.resultCallback(ShowResult.Failed);
-                return;
-            }
-
-            ms_isShowing = true;
             EngineHost.Print("ad", "rewarded video shown (unity): " + ms_result.ToString().ToLowerInvariant());
-            ms_isShowing = false;
-
-            if (null != options && null != options.resultCallback)
-                options.resultCallback(ms_result);
+            options.resultCallback(ms_result);
         }
 
         // For tests only: make Unity Ads not ready (so the AdColony fallback runs) or ready again.

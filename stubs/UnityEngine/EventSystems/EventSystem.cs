@@ -7,13 +7,11 @@ namespace UnityEngine.EventSystems
 
 		public static EventSystem current { get { return s_current; } }
 
-		// Set by the host: the last pointer press landed on a UI element.
-		public static bool pointerOverUI;
-
 		// Pixels the pointer may move before a press counts as a drag (Unity's default).
 		public int pixelDragThreshold = 10;
 
-		public bool IsPointerOverGameObject() { return pointerOverUI; }
+		// The host has no UI hit test: a press always lands on the scene.
+		public bool IsPointerOverGameObject() { return false; }
 
 		public static implicit operator bool(EventSystem system) { return !ReferenceEquals(system, null); }
 	}

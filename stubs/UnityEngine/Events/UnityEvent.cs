@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 		List<UnityAction> m_calls = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { m_calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
 		public void RemoveAllListeners() { m_calls.Clear(); }
 
 		// A listener may add or remove listeners while it runs; this call still uses the list it started with.
@@ -31,8 +30,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_calls.Remove(call); }
-		public void RemoveAllListeners() { m_calls.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{

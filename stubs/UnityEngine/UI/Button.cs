@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
 		ButtonClickedEvent m_onClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_onClick; } set { m_onClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_onClick; } }
 
 		// A presser (the host) checks this before pressing.
 		public bool interactable = true;
