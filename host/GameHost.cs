@@ -228,7 +228,7 @@ public partial class GameHost
 			if (null != roomTalk || null != stageTalk)
 				EngineHost.Print("show", "talk " + (null != roomTalk ? roomTalk.textTalk : stageTalk.textTalk).text.Replace("\n", " "));
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-				if ((mb.GetType().Name.EndsWith("Dlg") || mb is UITrapAction) && Array.IndexOf(s_screens, mb.GetType()) < 0)
+				if ((mb.GetType().Name.EndsWith("Dlg") || mb is UIIceAction || mb is UILightAction || mb is UIPoisonAction) && Array.IndexOf(s_screens, mb.GetType()) < 0)
 					open.Add(go.name);
 				else if (mb is UIReadyCount count)
 					open.Add(go.name + " " + count.textText.text);

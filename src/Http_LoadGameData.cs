@@ -29,23 +29,12 @@ public class Http_LoadGameData : HttpBase
 
         if (result == 0)
         {
-            // Each section arrives as the JSON string that Http_SaveGameData sent. A section that is
-            // missing or unreadable changes nothing, since a partly replaced game would be saved.
-            Dictionary<string, object> _game = Json.Deserialize(GetData(item, "gameData")) as Dictionary<string, object>;
-            Dictionary<string, object> _shop = Json.Deserialize(GetData(item, "shopData")) as Dictionary<string, object>;
-            Dictionary<string, object> _collect = Json.Deserialize(GetData(item, "collectData")) as Dictionary<string, object>;
-            Dictionary<string, object> _misstion = Json.Deserialize(GetData(item, "misstionData")) as Dictionary<string, object>;
-            if (null == _game || null == _shop || null == _collect || null == _misstion)
-            {
-                FailedReceive();
-                return;
-            }
-
+            // Each section arrives as the JSON string that Http_SaveGameData sent.
             GameInfoMgr info = XcSingleton<GameInfoMgr>.Instance;
-            info.gameData.SetData(_game);
-            info.shopData.SetData(_shop);
-            info.collectData.SetData(_collect);
-            info.misstionData.SetData(_misstion);
+            info.gameData.SetData(Json.Deserialize(GetData(item, "gameData")) as Dictionary<string, object>);
+            info.shopData.SetData(Json.Deserialize(GetData(item, "shopData")) as Dictionary<string, object>);
+            info.collectData.SetData(Json.Deserialize(GetData(item, "collectData")) as Dictionary<string, object>);
+            info.misstionData.SetData(Json.Deserialize(GetData(item, "misstionData")) as Dictionary<string, object>);
             info.Save();
 
             // Without a save time the last one known stays, as the load button shows it.

@@ -11,11 +11,6 @@ public class PostData
     public string title;
     public eREWARD_TYPE rewardType;
     public long amount;
-    /// <summary>
-    /// False for a reward type this game does not know (or a post that is not an object): such a
-    /// post is neither listed nor given.
-    /// </summary>
-    public bool isKnown;
 
     /// <summary>
     /// The reward type travels as the enum's name, e.g. "gold".
@@ -24,7 +19,7 @@ public class PostData
     {
         postID = HttpBase.GetData(_data, "postID", 0L);
         title = HttpBase.GetData(_data, "title");
-        isKnown = System.Enum.TryParse(HttpBase.GetData(_data, "rewardType"), out rewardType) && System.Enum.IsDefined(typeof(eREWARD_TYPE), rewardType);
+        System.Enum.TryParse(HttpBase.GetData(_data, "rewardType"), out rewardType);
         amount = HttpBase.GetData(_data, "amount", 0L);
     }
 }
@@ -62,11 +57,7 @@ public class Http_PostInfo : HttpBase
             {
                 for (int i = 0; i < _list.Count; ++i)
                 {
-                    PostData _post = new PostData(_list[i] as Dictionary<string, object>);
-                    if (_post.isKnown)
-                    {
-                        postDataList.Add(_post);
-                    }
+                    postDataList.Add(new PostData(_list[i] as Dictionary<string, object>));
                 }
             }
 

@@ -34,10 +34,6 @@ public class Http_PostReceive : HttpBase
             for (int i = 0; null != _list && i < _list.Count; ++i)
             {
                 PostData _post = new PostData(_list[i] as Dictionary<string, object>);
-                if (false == _post.isKnown)
-                {
-                    continue;
-                }
                 GiveReward(_post);
                 _posts.RemoveAll((_search) => _search.postID == _post.postID);
                 sb.AppendFormat("\n{0} : {1} {2}", _post.title, _post.rewardType, MathUtil.GetGoldString(_post.amount));

@@ -2,6 +2,6 @@
 /// Ice trap overlay: while open the camera can't be dragged (GameLogicMgr asks
 /// UIPlayDlg.IsIceAction).
 /// </summary>
-public class UIIceAction : UITrapAction
+public class UIIceAction : UIBaseDlg
 {
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Light trap overlay: smoke (imgSmog) hides the stage. SetImgSmog(true) opens it.
 /// </summary>
-public class UILightAction : UITrapAction
+public class UILightAction : UIBaseDlg
 {
 	public GameObject imgSmog;
 

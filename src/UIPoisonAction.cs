@@ -2,6 +2,6 @@
 /// Poison trap overlay: while open camera drags go the other way (GameLogicMgr asks
 /// UIPlayDlg.IsPoisonAction).
 /// </summary>
-public class UIPoisonAction : UITrapAction
+public class UIPoisonAction : UIBaseDlg
 {
 }

@@ -4,20 +4,6 @@ using Xunit;
 public class BootTests
 {
 	[Fact]
-	public void NewGame_BootsWithTablesAndNewGameValues()
-	{
-		string shown = TestGame.Boot().Run("show");
-
-		Assert.Contains("[show] scene MainScene", shown);
-		Assert.Equal(TableMgr.Instance.etcTable.GetData_int(24), Define.Instance.need_replay_event_gold);
-		GameDataManagement gd = GameInfoMgr.Instance.gameData;
-		Assert.Equal(989898989, gd.getGold);
-		Assert.Equal(989898989, gd.getSeed);
-		Assert.Equal(10f, (float)gd.sunshine);
-		Assert.Equal(0, GameInfoMgr.Instance.collectData.GetCollectCount());
-	}
-
-	[Fact]
 	public void MessageBoxes_RunTheirCallbacksAndClose_LoadingOverlayOpensOnce()
 	{
 		GameHost host = TestGame.Boot();

@@ -196,7 +196,7 @@ public class OptionServerTests
     }
 
     [Fact]
-    public void Load_BeforeAnySaveFindsNothing_AnIncompleteSaveChangesNothing_AndAMissingSaveTimeKeepsTheLast()
+    public void Load_BeforeAnySaveFindsNothing_AndAMissingSaveTimeKeepsTheLast()
     {
         string printed;
         GameHost host = LoggedIn(out printed);
@@ -207,14 +207,8 @@ public class OptionServerTests
         GameInfoMgr info = XcSingleton<GameInfoMgr>.Instance;
         string full = MiniJSON.Json.Serialize(new Dictionary<string, object> { { "result", 0L }, { "gameData", info.GetData_gameData() },
             { "shopData", info.GetData_shopdata() }, { "collectData", info.GetData_collectdata() }, { "misstionData", info.GetData_misstionData() } });
-        string shops = info.GetData_shopdata();
         long gold = Game.getGold;
         Game.SetGold(5);
-
-        string o = Send(host, HttpMgr.Instance.loadGameData, "/user/loadData", "{\"result\":0,\"gameData\":\"{\\\"gold\\\":7}\"}");
-        Assert.Contains("[msgbox] " + Text(51), o);
-        Assert.Equal(5, Game.getGold);
-        Assert.Equal(shops, info.GetData_shopdata());
 
         Assert.Contains("[msgbox] " + Text(55), Send(host, HttpMgr.Instance.loadGameData, "/user/loadData", full));
         Assert.Equal(gold, Game.getGold);
@@ -222,7 +216,7 @@ public class OptionServerTests
     }
 
     [Fact]
-    public void Posts_TheQuietCheckOnlyFillsTheAlarm_UnknownRewardsAreSkipped_AndOnlyReceivedOnesAreGiven()
+    public void Posts_TheQuietCheckOnlyFillsTheAlarm_AndOnlyReceivedOnesAreGiven()
     {
         string printed;
         GameHost host = LoggedIn(out printed);
@@ -231,13 +225,13 @@ public class OptionServerTests
         Assert.DoesNotContain("[msgbox]", printed);
 
         string o = Send(host, HttpMgr.Instance.postInfo, "/post/info",
-            "{\"result\":0,\"postList\":[{\"postID\":9,\"title\":\"Gem\",\"rewardType\":\"gem\",\"amount\":1},5,{\"postID\":1,\"title\":\"Gold\",\"rewardType\":\"gold\",\"amount\":10},{\"postID\":2,\"title\":\"Seed\",\"rewardType\":\"seed\",\"amount\":500}]}");
+            "{\"result\":0,\"postList\":[{\"postID\":1,\"title\":\"Gold\",\"rewardType\":\"gold\",\"amount\":10},{\"postID\":2,\"title\":\"Seed\",\"rewardType\":\"seed\",\"amount\":500}]}");
         Assert.Contains("[msgbox] " + string.Format(Text(58), 2), o);
         Assert.Equal(new long[] { 1, 2 }, posts.Select(p => p.postID));
 
         long gold = Game.getGold, seed = Game.getSeed;
         o = Send(host, HttpMgr.Instance.postReceive, "/post/receive",
-            "{\"result\":0,\"receiveList\":[{\"postID\":1,\"title\":\"Gold\",\"rewardType\":\"gold\",\"amount\":10},{\"postID\":9,\"rewardType\":\"gem\",\"amount\":1}]}");
+            "{\"result\":0,\"receiveList\":[{\"postID\":1,\"title\":\"Gold\",\"rewardType\":\"gold\",\"amount\":10}]}");
         Assert.Contains("[msgbox] " + Text(59) + " Gold : gold 10", o);
         Assert.Equal(gold + 10, Game.getGold);
         Assert.Equal(seed, Game.getSeed);

@@ -88,7 +88,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Traps_FireWithCountdownsPoisonFlipsIceBlocksClearedAtNextWave()
+	public void Traps_FireWithCountdownsPoisonFlipsIceBlocksAllStayOpenUntilTheNextWave()
 	{
 		// Stage 12, wave 1 (50 s): light at 10 s, poison at 25 s, ice at 40 s.
 		GameHost host = TestGame.Boot();
@@ -99,7 +99,7 @@ public class StageTests
 
 		o = host.Run("wait 11", "show");
 		Assert.Contains("readyCount_poison 3", o);
-		Assert.DoesNotContain("lightAction_1", o);
+		Assert.Contains("lightAction_1", o);
 		o = host.Run("wait 4", "show");
 		Assert.Contains("[sound] play_trap (loop)", o);
 		Assert.Contains("poisonAction_1", o);
@@ -117,7 +117,7 @@ public class StageTests
 
 		o = Clear(host) + host.Run("show");
 		Assert.Contains("logic wave  wave 1/3", o);
-		Assert.DoesNotContain("iceAction_1", o);
+		Assert.DoesNotMatch("lightAction_1|poisonAction_1|iceAction_1", o);
 		Assert.False(Playing("play_trap"));
 	}
 
@@ -189,7 +189,7 @@ public class StageTests
 		o = host.Run("click btnRePlay", "wait 3.2", "wait 43", "show");
 		Assert.Equal(gold - 20, Data.getGold);
 		Assert.Contains("[scene] Event_1_1", o);
-		Assert.Contains("open eventResultDlg", o);
+		Assert.Matches(@"open [^\n]*eventResultDlg", o);
 		Assert.Contains("[sound] play_result_fail", o);
 		host.Run("click btnRePlay");
 		Assert.Equal(gold - 20 - 40, Data.getGold);
@@ -281,6 +281,6 @@ public class StageTests
 		o = host.Run("click btnClose", "wait 3", "show");
 		Assert.Contains("[sound] play_trap (loop)", o);
 		Assert.Matches(@"open [^\n]*lightAction_2", o);
-		Assert.DoesNotContain("lightAction_2", host.Run("wait 5", "show"));
+		Assert.Contains("lightAction_2", host.Run("wait 5", "show"));
 	}
 }
