@@ -18,7 +18,8 @@ public partial class GameHost
 	// The screens themselves, always there in their scene (the rest are dialogs over them).
 	static readonly Type[] s_screens = { typeof(UIMainDlg), typeof(UIPlayDlg), typeof(UIRoomDlg), typeof(UISkillSlotDlg) };
 
-	int m_loads;
+	// Set when a frame has built a scene whose scripts have not started yet.
+	bool m_sceneToStart;
 	HashSet<int> m_seenBoxes = new HashSet<int>();
 
 	public void Boot()
@@ -43,7 +44,11 @@ public partial class GameHost
 		TextWriter old = EngineHost.Out;
 		StringWriter sw = new StringWriter();
 		EngineHost.Out = sw;
-		try { Run(line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
+		try
+		{
+			Run(line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+			RunUntilLoaded();
+		}
 		catch (Exception e) { EngineHost.Print("exception", e.ToString()); }
 		finally { EngineHost.Out = old; }
 		return sw.ToString();
@@ -55,11 +60,10 @@ public partial class GameHost
 			return;
 		switch (a[0])
 		{
-		case "start": GameBaseMgr.Instance.StartGame(Int(a, 1)); RunUntilLoaded(); break;
-		case "event": GameBaseMgr.Instance.OpenEventStageScene(Int(a, 1)); RunUntilLoaded(); break;
-		case "room": GameBaseMgr.Instance.OpenRoomScene(); RunUntilLoaded(); break;
-		case "main": GameBaseMgr.Instance.OpenMainScene(); RunUntilLoaded(); break;
-		case "option": GameBaseMgr.Instance.OpenOptionScene(); RunUntilLoaded(); break;
+		case "start": GameBaseMgr.Instance.StartGame(Int(a, 1)); break;
+		case "event": GameBaseMgr.Instance.OpenEventStageScene(Int(a, 1)); break;
+		case "room": GameBaseMgr.Instance.OpenRoomScene(); break;
+		case "main": GameBaseMgr.Instance.OpenMainScene(); break;
 		case "wait":
 			for (int i = Mathf.RoundToInt(Num(a, 1) / FrameTime); i > 0; i--)
 				Frame();
@@ -81,9 +85,16 @@ public partial class GameHost
 				toggle.isOn = Arg(a, 2) == "on";
 			else
 				EngineHost.Print("host", "no active toggle named " + a[1]);
-			RunUntilLoaded();
+			Frame();
 			break;
-		case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true)); RunUntilLoaded(); break;
+		case "type":
+			InputField field = Find<InputField>(Arg(a, 1), 1);
+			if (null != field)
+				field.text = string.Join(" ", a, 2, a.Length - 2);
+			else
+				EngineHost.Print("host", "no active input field named " + a[1]);
+			break;
+		case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true)); Frame(); break;
 		case "show": Show(); break;
 		default: EngineHost.Print("host", "unknown command: " + a[0]); break;
 		}
@@ -107,6 +118,7 @@ public partial class GameHost
 		HttpMgr http = UnityEngine.Object.FindObjectOfType<HttpMgr>();
 		if (null != http && http.isConnecting)
 			System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+		m_sceneToStart = false;
 		EngineHost.Frame(FrameTime);
 		foreach (GameObject go in EngineHost.AllObjects)
 		{
@@ -117,13 +129,12 @@ public partial class GameHost
 	}
 
 	/// <summary>
-	/// Runs the frame that does a pending scene load, then one more so the new scene has started.
+	/// Runs frames until no scene load is pending and the scene loaded last has started, as the
+	/// engine does before the next input.
 	/// </summary>
 	void RunUntilLoaded()
 	{
-		int before = m_loads;
-		Frame();
-		if (m_loads > before)
+		while (EngineHost.LoadPending || m_sceneToStart)
 			Frame();
 	}
 
@@ -150,7 +161,7 @@ public partial class GameHost
 			toggle.isOn = !toggle.isOn;
 		else
 			EngineHost.Print("host", "no active button named " + name);
-		RunUntilLoaded();
+		Frame();
 	}
 
 	T Find<T>(string name, int nth) where T : Component

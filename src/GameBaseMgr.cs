@@ -296,6 +296,7 @@ public class GameBaseMgr : MonoBehaviour
     }
     public void OpenTutorialScene()
     {
+        m_mapRecord = XcSingleton<TableMgr>.Instance.mapTable.GetTutorialRecord();
         OpenScene( "TutorialScene" );
         SoundMgr.Instance.CloseBgm();
         SetPlaySound("sound/story_play_1");

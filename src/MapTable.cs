@@ -44,6 +44,21 @@ public class MapTable
     }
 
     /// <summary>
+    /// The tutorial's map: the row whose kind is tutorial; null when the table has none.
+    /// </summary>
+    public MapRecord GetTutorialRecord()
+    {
+        foreach (MapRecord vRecord in m_recordList.Values)
+        {
+            if (vRecord.type_kind == eMAP_KIND.tutorial)
+            {
+                return vRecord;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// A map to play in stage group _typeIndex: one of the group's normal maps at random; null
     /// when the group has none.
     /// </summary>

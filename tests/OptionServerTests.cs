@@ -35,7 +35,7 @@ public class OptionServerTests
     static GameHost LoggedIn(out string printed)
     {
         GameHost host = TestGame.Boot();
-        printed = host.Run("option", "click btnPost", "click btnPost", "wait 3");
+        printed = host.Run("click btnOption", "click btnPost", "click btnPost", "wait 3");
         Assert.True(HttpMgr.Instance.isInit);
         return host;
     }
@@ -54,7 +54,8 @@ public class OptionServerTests
     public void Options_SetSoundBatteryLinksRankSensitivityLanguageAndOpenTheTutorial()
     {
         GameHost host = TestGame.Boot();
-        string o = host.Run("option", "toggle toggleSound off", "toggle toggleBgm off", "toggle toggleBattery on",
+        host.Run("click btnOption");
+        string o = host.Run("toggle toggleSound off", "toggle toggleBgm off", "toggle toggleBattery on",
             "click btnReview", "click btnFacebook", "click btnTwitter", "click btnMiteTia", "click btnSoundPermission",
             "click btnInappReset", "click btnRank", "click btnRank", "click btnAchievement",
             "click btnMoveTouch", "click btnMoveUp", "click btnRotDown", "click touchMoveDlg/btnClose",
@@ -82,10 +83,10 @@ public class OptionServerTests
     [Fact]
     public void Settings_StayAfterARestart_AndGraphicOffTurnsBloomOffAtTheNextPlay()
     {
-        TestGame.Boot().Run("option", "toggle toggleSound off", "toggle toggleBgm off", "toggle toggleGraphic off", "click btnLanguage", "click btnKorean");
+        TestGame.Boot().Run("click btnOption", "toggle toggleSound off", "toggle toggleBgm off", "toggle toggleGraphic off", "click btnLanguage", "click btnKorean");
 
         GameHost host = TestGame.Boot(false);
-        host.Run("option");
+        host.Run("click btnOption");
         Assert.False(Find<Toggle>("toggleSound").isOn);
         Assert.False(Find<Toggle>("toggleBgm").isOn);
         Assert.False(Find<Toggle>("toggleGraphic").isOn);
@@ -95,7 +96,7 @@ public class OptionServerTests
         Assert.DoesNotContain("[sound]", o);
         Assert.False(Camera.main.GetComponent<BloomOptimized>().enabled);
 
-        host.Run("option", "toggle toggleGraphic on", "start 1");
+        host.Run("main", "click btnOption", "toggle toggleGraphic on", "start 1");
         Assert.True(Camera.main.GetComponent<BloomOptimized>().enabled);
     }
 
@@ -104,7 +105,7 @@ public class OptionServerTests
     {
         GameHost host = TestGame.Boot();
         InputActionMgr input = InputActionMgr.instance;
-        host.Run("option", "click btnMoveTouch");
+        host.Run("click btnOption", "click btnMoveTouch");
         for (int i = 0; i < 3; i++)
             host.Run("click btnMoveUp", "click btnRotDown");
 
@@ -121,7 +122,7 @@ public class OptionServerTests
     public void Server_SignInLoginSaveLoadBugReportAndPosts()
     {
         GameHost host = TestGame.Boot();
-        string o = host.Run("option", "click btnSaveData");
+        string o = host.Run("click btnOption", "click btnSaveData");
         Assert.Contains("[signin]", o);
         Assert.False(HttpMgr.Instance.isInit);
 
@@ -144,9 +145,7 @@ public class OptionServerTests
         Assert.Contains("[msgbox] " + Text(55), o);
         Assert.Equal(gold, Game.getGold);
 
-        host.Run("click btnBugSend");
-        Find<InputField>("inputDest").text = "The room does not open";
-        o = host.Run("click bugDlg/btnSend", "wait 1");
+        o = host.Run("click btnBugSend", "type inputDest The room does not open", "click bugDlg/btnSend", "wait 1");
         Assert.Contains("[msgbox] " + Text(54), o);
 
         o = host.Run("click btnPost", "wait 1", "click btnOk", "wait 1");
@@ -184,7 +183,7 @@ public class OptionServerTests
     public void Login_WithoutATokenFails_AndAServerThatIsDownShowsTheNetworkError()
     {
         GameHost host = TestGame.Boot();
-        host.Run("option", "click btnPost");
+        host.Run("click btnOption", "click btnPost");
         StandInServer.AnswerNext("/user/login", "{\"result\":0}");
         Assert.Contains("[msgbox] 알수없는 에러 : 100", host.Run("click btnPost", "wait 3"));
         Assert.False(HttpMgr.Instance.isInit);
@@ -251,11 +250,8 @@ public class OptionServerTests
         Assert.DoesNotContain("[msgbox]", host.Run("click bugDlg/btnSend", "wait 1"));
         Assert.True(IsActive("bugDlg"));
 
-        Find<InputField>("inputDest").text = "crash";
-        Assert.Contains("[msgbox] " + Text(54), host.Run("click bugDlg/btnSend", "wait 1"));
+        Assert.Contains("[msgbox] " + Text(54), host.Run("type inputDest crash", "click bugDlg/btnSend", "wait 1"));
         Assert.False(IsActive("bugDlg"));
-        host.Run("click btnBugSend");
-        Find<InputField>("inputDest").text = "crash";
-        Assert.Contains("[msgbox] " + Text(53), host.Run("click bugDlg/btnSend", "wait 1"));
+        Assert.Contains("[msgbox] " + Text(53), host.Run("click btnBugSend", "type inputDest crash", "click bugDlg/btnSend", "wait 1"));
     }
 }

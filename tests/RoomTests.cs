@@ -179,7 +179,8 @@ public class RoomTests
 	public void Job17_RoomTalksStageGroupTalkAndRankScoreImages()
 	{
 		GameHost host = TestGame.Boot();
-		string o = host.Run("click btnStageGroup2", "show");
+		// The main scene loads on the last frame of the wait and has started before the next click.
+		string o = host.Run("room", "click btnBack", "wait 1", "click btnStageGroup2", "show");
 		Assert.Contains("talk To open the next stage, collect 3 more friends and get <color=#005020FF>Yellow Mushroom</color>", o);
 		GameObject[] img = Find<UIShowRankScore>("rankScore").img;
 		int shown = System.Array.FindIndex(img, g => g.activeSelf);

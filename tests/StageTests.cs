@@ -131,7 +131,7 @@ public class StageTests
 		Assert.Contains("height -10.0", host.Run("show"));
 		Assert.Contains("camera turn 0.0 height 0.0", host.Run("click btnReset", "show"));
 
-		host.Run("option", "wait 1", "click btnMoveTouch", "click btnRotUp", "click btnRotUp", "click btnMoveDown");
+		host.Run("main", "click btnOption", "wait 1", "click btnMoveTouch", "click btnRotUp", "click btnRotUp", "click btnMoveDown");
 		host = TestGame.Boot(false);
 		host.Run("start 1", "wait 3.2", "drag 100 600 400 600", "drag 300 600 300 700");
 		Assert.Contains("camera turn 166.7 height -2.9", host.Run("show"));
@@ -196,10 +196,10 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Tutorial_FromOptionPlaysTutorialMapWithoutTimerOrPause()
+	public void Tutorial_FromOptionAfterAStagePlaysTheTutorialMapWithoutTimerOrPause()
 	{
 		GameHost host = TestGame.Boot();
-		string o = host.Run("option", "wait 1", "click btnTutorial", "click btnOk", "wait 2", "show");
+		string o = host.Run("start 1", "main", "click btnOption", "wait 1", "click btnTutorial", "click btnOk", "wait 2", "show");
 		Assert.Contains("[scene] TutorialScene", o);
 		Assert.Contains("UITutorialPopupDlg", o);
 		Assert.Equal(900, GameBaseMgr.Instance.getMapRecord.index);
@@ -223,7 +223,7 @@ public class StageTests
 		GameHost host = TestGame.Boot();
 		Assert.Contains("UITutorialPopupDlg", host.Run("room", "wait 1", "show"));
 		Assert.DoesNotContain("UITutorialPopupDlg", host.Run("main", "room", "wait 1", "show"));
-		host.Run("option", "wait 1", "click btnTutorial", "click btnOk", "wait 2");
+		host.Run("main", "click btnOption", "wait 1", "click btnTutorial", "click btnOk", "wait 2");
 		Assert.Contains("UITutorialPopupDlg", host.Run("room", "wait 1", "show"));
 	}
 

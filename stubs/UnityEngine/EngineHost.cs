@@ -42,6 +42,7 @@ namespace UnityEngine
 
 		public static void SetMouse(float x, float y, bool pressed) { Input.Set(x, y, pressed); }
 		public static void PressKey(KeyCode key) { Input.Press(key); }
+		public static bool LoadPending { get { return s_pendingScene != null; } }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
 		public static void Reset()
