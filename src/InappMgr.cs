@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Billing;
 
 /// <summary>
-/// In-app products over the billing store: prices, purchases, restore and the no-ads product.
-/// The store here is a stand-in that answers every purchase unpaid.
+/// In-app products over the billing store: prices, purchases, restore, the event packages and the
+/// no-ads product.
 /// </summary>
 public class InappMgr : XcSingleton<InappMgr>
 {
@@ -19,7 +19,7 @@ public class InappMgr : XcSingleton<InappMgr>
     /// </summary>
     public bool IsAdsHave()
     {
-        return StoreStandIn.IsBought(m_noAds);
+        return Store.IsBought(m_noAds);
     }
 
     /// <summary>
@@ -27,30 +27,60 @@ public class InappMgr : XcSingleton<InappMgr>
     /// </summary>
     public string GetCost(string _productId)
     {
-        string price = StoreStandIn.GetPrice(_productId);
+        string price = Store.GetPrice(_productId);
         return null == price ? string.Empty : price;
     }
 
+    /// <summary>
+    /// A paid purchase is given and its receipt recorded on the server.
+    /// </summary>
     public void BuyProductID(string _productId)
     {
         // 결제되지 않으면 아무것도 지급하지 않는다.
-        if (false == StoreStandIn.Purchase(_productId))
+        string receipt = Store.Purchase(_productId);
+        if (null == receipt)
             return;
 
-        CheckNoAds(new List<string> { _productId });
+        CheckProducts(new List<string> { _productId });
+        HttpMgr.Instance.inapp.productID = _productId;
+        HttpMgr.Instance.inapp.receipt = receipt;
+        HttpMgr.Instance.SendHttp(HttpMgr.Instance.inapp);
     }
 
     public void RestorePurchase()
     {
-        CheckNoAds(StoreStandIn.Restore());
+        CheckProducts(Store.Restore());
     }
 
-    // An owned no-ads product takes the banner away at once.
-    void CheckNoAds(List<string> _productIds)
+    // An owned event package is bought for the shop entry whose buyValue names it (1, 2 as the
+    // event slots read it); an owned no-ads product takes the banner away at once.
+    void CheckProducts(List<string> _productIds)
     {
         if (_productIds.Contains(m_noAds))
         {
             AdMgr.Instance.CloseBanner();
+        }
+
+        ShopDataManagement shopData = XcSingleton<GameInfoMgr>.Instance.shopData;
+        bool isAdded = false;
+        foreach (ShopRecord record in XcSingleton<TableMgr>.Instance.shopTable.getRecordList.Values)
+        {
+            if (record.buyType == eBUY_TYPE.cash && null == shopData.GetBuyData(record.index)
+                && ((record.buyValue == 1 && _productIds.Contains(m_event_1)) || (record.buyValue == 2 && _productIds.Contains(m_event_2))))
+            {
+                shopData.AddBuyData(record.index);
+                isAdded = true;
+            }
+        }
+        if (false == isAdded)
+        {
+            return;
+        }
+
+        shopData.Save();
+        if (null != MonoSingletonBase<UIRoomDlg>.instance && MonoSingletonBase<UIRoomDlg>.instance.inappShop.isOpen)
+        {
+            MonoSingletonBase<UIRoomDlg>.instance.inappShop.homeList.ResetData();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Billing;
+using GameServer;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -12,9 +13,12 @@ public class AdsTests : IDisposable
 		Advertisement.SetReadyForTest(true);
 		Advertisement.SetResultForTest(ShowResult.Finished);
 		AdColony.SetVideoAvailableForTest(true);
-		StoreStandIn.SetBoughtForTest("remove_ads", false);
+		Store.SetBoughtForTest("remove_ads", false);
+		Store.SetBoughtForTest("event_package_1", false);
+		Store.SetPaidForTest(false);
 	}
 
+	static GameInfoMgr Info { get { return XcSingleton<GameInfoMgr>.Instance; } }
 	static GameDataManagement Data { get { return XcSingleton<GameInfoMgr>.Instance.gameData; } }
 	static UIInappShop_home Home { get { return MonoSingletonBase<UIRoomDlg>.instance.inappShop.homeList; } }
 
@@ -103,7 +107,7 @@ public class AdsTests : IDisposable
 		Assert.DoesNotContain("[ad]", host.Run("start 1", "wait 2", "main"));
 		Assert.Contains("[ad] banner shown (admob, BANNER, LowerCenter)", host.Run("room"));
 
-		StoreStandIn.SetBoughtForTest("remove_ads");
+		Store.SetBoughtForTest("remove_ads");
 		host = TestGame.Boot();
 		Assert.DoesNotContain("[ad] banner", host.Run("room", "wait 1"));
 	}
@@ -120,15 +124,16 @@ public class AdsTests : IDisposable
 		}
 		Assert.Equal(1, shown);
 
-		StoreStandIn.SetBoughtForTest("remove_ads");
+		Store.SetBoughtForTest("remove_ads");
 		host = TestGame.Boot();
 		Assert.Equal(0, Interstitials(host, 20));
 	}
 
 	[Fact]
-	public void Purchases_EventPricesShownButBuyingStaysUnpaidAndRestoreFindsNothing()
+	public void Purchases_UnpaidGivesNothing_APaidEventIsGivenAndItsReceiptRecorded_RestoreBringsItBack()
 	{
-		GameHost host = OpenShop();
+		GameHost host = TestGame.Boot();
+		host.Run("click btnOption", "click btnPost", "click btnPost", "wait 3", "room", "wait 1", "click btnInappShop", "wait 1");
 		UIInappHomeSlot_event event1 = (UIInappHomeSlot_event)Home.slotlist[2];
 		UIInappHomeSlot_event event2 = (UIInappHomeSlot_event)Home.slotlist[3];
 		Assert.Equal("$1.99", event1.textMoney.text);
@@ -140,12 +145,23 @@ public class AdsTests : IDisposable
 		Assert.Contains("[billing] purchase cancelled: event_package_2", outp);
 		Assert.Equal(gold, Data.getGold);
 		Assert.Equal(seed, Data.getSeed);
-		Assert.Null(XcSingleton<GameInfoMgr>.Instance.shopData.GetBuyData(500));
+		Assert.Null(Info.shopData.GetBuyData(500));
 		Assert.True(event1.btnClick.gameObject.activeSelf);
+		Assert.Equal("", HttpMgr.Instance.inapp.receipt);
 
-		outp = host.Run("main", "click btnOption", "wait 1", "click btnInappReset", "wait 1");
-		Assert.Contains("[billing] restore: nothing bought", outp);
+		Store.SetPaidForTest(true);
+		host.Run("click slot_event1/btnClick", "wait 1");
+		Assert.False(event1.btnClick.gameObject.activeSelf);
+		Assert.True(event1.imgComplete.activeSelf);
+		Assert.True(event2.btnClick.gameObject.activeSelf);
+		Assert.Equal(0.5f, Info.GetSunshineAddSpeed());
+		Assert.Equal("event_package_1", StandInServer.ProductOfReceipt(HttpMgr.Instance.GameUserID, HttpMgr.Instance.inapp.receipt));
+
+		outp = TestGame.Boot().Run("click btnOption", "wait 1", "click btnInappReset");
+		Assert.Contains("[billing] restore: event_package_1", outp);
 		Assert.DoesNotContain("banner hidden", outp);
+		TestGame.Boot(false);
+		Assert.NotNull(Info.shopData.GetBuyData(500));
 	}
 
 	[Fact]
@@ -153,7 +169,7 @@ public class AdsTests : IDisposable
 	{
 		GameHost host = TestGame.Boot();
 		host.Run("room", "wait 1");
-		StoreStandIn.SetBoughtForTest("remove_ads");
+		Store.SetBoughtForTest("remove_ads");
 
 		string outp = host.Run("main", "click btnOption", "wait 1", "click btnInappReset");
 		Assert.Contains("[billing] restore: remove_ads", outp);

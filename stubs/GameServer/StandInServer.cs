@@ -20,6 +20,7 @@ namespace GameServer
             public string saveTime;
             public Dictionary<string, string> save;   // gameData, shopData, collectData, misstionData
             public List<Dictionary<string, object>> posts = new List<Dictionary<string, object>>();
+            public Dictionary<string, string> receipts = new Dictionary<string, string>();   // receipt -> product id
         }
 
         static readonly object s_lock = new object();
@@ -32,6 +33,16 @@ namespace GameServer
         static Dictionary<string, string> s_scripted = new Dictionary<string, string>();
 
         static readonly string[] SaveKeys = { "gameData", "shopData", "collectData", "misstionData" };
+
+        /// <summary>The product a user's receipt was recorded for; null when it was not.</summary>
+        public static string ProductOfReceipt(long gameUserID, string receipt)
+        {
+            lock (s_lock)
+            {
+                User user = s_users.Find(u => u.id == gameUserID);
+                return user != null ? user.receipts.GetValueOrDefault(receipt) : null;
+            }
+        }
 
         /// <summary>Starts on a free port with empty data; returns e.g. "http://127.0.0.1:5123".</summary>
         public static string Start()
@@ -220,8 +231,10 @@ namespace GameServer
                 }
                 case "/inapp/add":
                 {
-                    if (FindUser(form) == null)
+                    User user = FindUser(form);
+                    if (user == null)
                         return Result(100);
+                    user.receipts[form.GetValueOrDefault("receipt", "")] = form.GetValueOrDefault("productID", "");
                     return Result(0);
                 }
             }

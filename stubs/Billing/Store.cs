@@ -1,10 +1,11 @@
-// Stand-in for the platform billing store: it lists products with prices and answers every purchase unpaid; only a test may mark a product bought.
+// Stand-in for the platform billing store: it lists products with prices and answers every purchase unpaid; only a test may make it answer paid or mark a product bought.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Billing
 {
-    public static class StoreStandIn
+    public static class Store
     {
         // The store's catalog: product id -> localized price.
         static readonly Dictionary<string, string> ms_prices = new Dictionary<string, string>
@@ -15,6 +16,7 @@ namespace Billing
         };
 
         static readonly List<string> ms_bought = new List<string>();
+        static bool ms_paidForTest;
 
         // Null for a product the store does not sell.
         public static string GetPrice(string productId)
@@ -28,11 +30,19 @@ namespace Billing
             return ms_bought.Contains(productId);
         }
 
-        // Always unpaid: the purchase is cancelled and nothing is charged. Returns whether it was paid.
-        public static bool Purchase(string productId)
+        // The purchase's receipt, or null when it was not paid: unless a test set it paid, it is
+        // cancelled and nothing is charged.
+        public static string Purchase(string productId)
         {
-            EngineHost.Print("billing", "purchase cancelled: " + productId + " (stand-in store, unpaid)");
-            return false;
+            if (false == ms_paidForTest)
+            {
+                EngineHost.Print("billing", "purchase cancelled: " + productId + " (stand-in store, unpaid)");
+                return null;
+            }
+            SetBoughtForTest(productId);
+            string receipt = productId + "." + Guid.NewGuid().ToString("N");
+            EngineHost.Print("billing", "purchase paid: " + productId + " receipt " + receipt);
+            return receipt;
         }
 
         // The products the account owns.
@@ -48,6 +58,12 @@ namespace Billing
             ms_bought.Remove(productId);
             if (bought)
                 ms_bought.Add(productId);
+        }
+
+        // For tests only: the next purchases are paid (or unpaid again).
+        public static void SetPaidForTest(bool paid)
+        {
+            ms_paidForTest = paid;
         }
     }
 }
