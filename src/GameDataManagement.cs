@@ -85,14 +85,13 @@ public class GameDataManagement : InfoManagement
 	}
 
     /// <summary>
-    /// Runs only when no save file could be loaded. The starting gold and seed are fixed large
-    /// values, not zero.
+    /// Runs only when no save file could be loaded. A new game starts with no gold and no seed.
     /// </summary>
     public override void Init()
     {
         base.Init();
-        SetGold(989898989);
-        SetSeed(989898989);
+        SetGold(0);
+        SetSeed(0);
 		sunshine = 10.0f;
         SetRoomSkin(0);
         SetSkill_trap(0);

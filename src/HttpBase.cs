@@ -97,6 +97,7 @@ public abstract class HttpBase : MonoBehaviour
 			{
 				SuccessReceive();
 			}
+			_www.Dispose();
 		}
 		// The loading indicator closes and the connecting flag clears on every path.
 		EndEvent();

@@ -80,8 +80,7 @@ public class MisstionDataManagement : InfoManagement
                 SetCheckMisstion(_misstion, XcSingleton<GameInfoMgr>.Instance.shopData.GetTotalLv(eSHOP_TYPE.CHAR));
                 break;
             case eMISSTION_TYPE.have_seed:
-                // Seed counts above int.MaxValue wrap in this cast and can give a negative count.
-                SetCheckMisstion(_misstion, (int)XcSingleton<GameInfoMgr>.Instance.gameData.getSeed);
+                SetCheckMisstion(_misstion, (int)Math.Min(XcSingleton<GameInfoMgr>.Instance.gameData.getSeed, int.MaxValue));
                 break;
             case eMISSTION_TYPE.collect_user:
                 SetCheckMisstion(_misstion, XcSingleton<GameInfoMgr>.Instance.collectData.GetCollectCount());

@@ -284,12 +284,13 @@ public class RoomEntity : MonoBehaviour {
 			return false;
 		}
 
-		// Materials are copied once, on the first call, so darkening alters only this creature and
-		// not the shared asset. Unlit/Transparent materials are left out and never darken.
+		// Each renderer's own material copy is taken once, on the first call, so darkening alters
+		// only this creature and not the shared asset; the copies go with the creature. Unlit/
+		// Transparent materials are left out and never darken.
 		if( m_material.Count <= 0 ) {
 			SkinnedMeshRenderer sr = gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			if( null != sr ) {
-				Material mat = new Material( sr.material );
+				Material mat = sr.material;
 				sr.material = mat;
 				m_material.Add( mat );
 			}
@@ -299,7 +300,7 @@ public class RoomEntity : MonoBehaviour {
 				if (srList [i].material.shader.name == "Unlit/Transparent") {
 					continue;
 				}
-				Material mat = new Material( srList[i].material );
+				Material mat = srList[i].material;
 				srList[i].material = mat;
 				m_material.Add( mat );
 			}
@@ -336,6 +337,12 @@ public class RoomEntity : MonoBehaviour {
 		}
 
 		return isFinish;
+	}
+
+	private void OnDestroy() {
+		for( int i = 0; i < m_material.Count; ++i ) {
+			Destroy( m_material[i] );
+		}
 	}
 
 	/// <summary>

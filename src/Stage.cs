@@ -187,8 +187,8 @@ public class Stage : MonoBehaviour {
 
 		if (false == m_isInit) {
 
-			// With no Animation the wave is never created here.
-			if (null != ani && ani.isPlaying == false ) {
+			// With no Animation the wave is created at once, as IsEndAni treats it as finished.
+			if (IsEndAni ()) {
 				// 본 웨이브에 나오는 씨앗들 메쉬 연출.
 				for (int i = 0; i < MonoSingletonBase<GameLogicMgr>.instance.waveRightList.Count; ++i) {
 					MonoSingletonBase<GameLogicMgr>.instance.waveRightList[i].Create();

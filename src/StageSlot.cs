@@ -42,15 +42,16 @@ public class StageSlot : MonoBehaviour
 	public void EditFind()
 	{
 		ani = this.gameObject.GetComponentInChildren<Animation>();
+		// Without a child Animation the slot itself holds the model.
+		GameObject _model = ( null != ani ) ? ani.gameObject : this.gameObject;
 		if( null != stageLogic )
 		{
-			// Assumes a child Animation exists.
-			mover = ani.gameObject.AddComponent<StageEntityMover>();
+			mover = _model.AddComponent<StageEntityMover>();
 		}
 
 		if( true == isFindEntity )
 		{
-			Collider _col = ani.gameObject.GetComponentInChildren<Collider>();
+			Collider _col = _model.GetComponentInChildren<Collider>();
 			if( null == _col )
 			{
 				Debug.LogWarning( "StageSlot::Open( collider not find )" );

@@ -75,7 +75,7 @@ public class UIPlayMisstionSlot : MonoBehaviour
         if( null != model )
         { Destroy( model ); }
 
-        model   = Instantiate( _slot.ani.gameObject, attachParent.transform ) as GameObject;
+        model   = Instantiate( ( null != _slot.ani ) ? _slot.ani.gameObject : _slot.gameObject, attachParent.transform ) as GameObject;
         if( null == model )
         { return; }
 
@@ -144,7 +144,7 @@ public class UIPlayMisstionSlot : MonoBehaviour
         { return; }
 
         // START_MOVE walks model_ani toward startPos on the ground plane only, since y is zeroed.
-        if( eSTATE.START_MOVE == m_state )
+        if( eSTATE.START_MOVE == m_state && null != model_ani )
         {
             Vector3 dist    = startPos - model_ani.transform.position;
             dist.y          = 0f;

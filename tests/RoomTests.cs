@@ -157,6 +157,7 @@ public class RoomTests
 	public void Job11_InappHomeAdSlotPaysEventStaysUnpaidAndShopSlotLevels()
 	{
 		GameHost host = Room();
+		Info.gameData.SetGold(400);
 		long gold = Info.gameData.getGold;
 		host.Run("click btnInappShop", "wait 1");
 		string o = host.Run("click slot_adsGold/btnClick");

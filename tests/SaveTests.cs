@@ -45,8 +45,10 @@ public class SaveTests
 	public void Boot_NewGame_ThenNextRunLoadsEverySectionFromItsEncryptedFile()
 	{
 		GameHost host = TestGame.Boot();
-		Assert.Equal(989898989, Info.gameData.getGold);
+		Assert.Equal(0, Info.gameData.getGold);
+		Assert.Equal(0, Info.gameData.getSeed);
 		Assert.Empty(Info.shopData.getShopDataList);
+		Info.gameData.SetSeed(900);
 		Assert.False(Info.misstionData.IsCompleteMisstion());
 
 		host.Run("room", "click btnInappShop", "click btnMushroom", "click btnBuy_open", "click btnBuy_lv");
@@ -80,7 +82,7 @@ public class SaveTests
 
 		TestGame.Boot(newGame: false);
 
-		Assert.Equal(989898989, Info.gameData.getGold);
+		Assert.Equal(0, Info.gameData.getGold);
 		Assert.Empty(Info.collectData.getCollectList);
 		Assert.Equal(3, Info.shopData.GetBuyData(101).level);
 		Assert.Equal(1, State(eMISSTION_TYPE.review));
@@ -124,6 +126,8 @@ public class SaveTests
 		string links = host.Run("click btnOption", "wait 1", "click btnReview", "click btnFacebook", "click btnTwitter");
 		Assert.Equal(3, Regex.Matches(links, @"\[url\]").Count);
 		Assert.Equal(1, State(eMISSTION_TYPE.twitter, OnDisk()));
+		Info.gameData.SetGold(1000);
+		Info.gameData.SetSeed(20000);
 		host.Run("room", "click btnInappShop", "click btnMushroom", "click btnBuy_open", "click btnChar", "click btnBuy_open",
 			"click btnHome", "click btnClick", "click btnCenterOk", "click btnClick", "click btnCenterOk");
 		Assert.Equal(0, State(eMISSTION_TYPE.show_ads));
@@ -216,6 +220,6 @@ public class SaveTests
 
 		TestGame.Boot(newGame: false);
 		Assert.Equal(2, Info.collectData.GetCollectData(1).growLevel);
-		Assert.Equal(989898989, Info.gameData.getGold);
+		Assert.Equal(0, Info.gameData.getGold);
 	}
 }

@@ -40,8 +40,24 @@ public class StageTests
 		string o = host.Run("start 1", "wait 3.2");
 		o += host.Run("tap " + Targets(host)[0]);
 		Assert.Equal(UIPlayMisstionSlot.eSTATE.MOVE, UIPlayDlg.instance.misstionList.slotList[0].m_state);
+		// The second wave's models have no Animation: it opens, starts its slots' move logic and
+		// plays all the same.
+		Stage plain = MonoSingletonBase<StageMgr>.instance.stageWaveList[1];
+		foreach (Animation a in plain.gameObject.GetComponentsInChildren<Animation>(true))
+			Object.DestroyImmediate(a);
+		plain.ani = null;
+		foreach (StageSlot slot in plain.gameObject.GetComponentsInChildren<StageSlot>(true))
+		{
+			StageLogic_randomMove still = slot.gameObject.AddComponent<StageLogic_randomMove>();
+			still.speed = 0f;
+			slot.stageLogic = still;
+		}
 		for (int w = 0; w < 3; w++)
+		{
+			if (w == 1)
+				Assert.All(Logic.waveRightList, s => Assert.False(s.mover.isStop));
 			o += Clear(host) + host.Run("show", "wait 4");
+		}
 		o += host.Run("show");
 
 		Assert.Equal(12, Count(o, "[sound] play_touch_success"));
@@ -185,6 +201,7 @@ public class StageTests
 		Assert.Contains("[sound] play_result_successx3", o);
 		Assert.True(Data.getSeed == seed + 3000 || null != XcSingleton<GameInfoMgr>.Instance.collectData.GetCollectData(12));
 
+		Data.SetGold(100);
 		long gold = Data.getGold;
 		o = host.Run("click btnRePlay", "wait 3.2", "wait 43", "show");
 		Assert.Equal(gold - 20, Data.getGold);

@@ -16,7 +16,7 @@ namespace UnityEngine
 	}
 
 	// The request starts at once; a coroutine that yields it waits until it is done.
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		const string ServerBase = "https://game-server.example";
 		static readonly HttpClient s_client = new HttpClient();
@@ -48,6 +48,9 @@ namespace UnityEngine
 		public string error { get { return m_error; } }
 
 		public override bool keepWaiting { get { return !m_isDone; } }
+
+		// The request is released when it ends; this drops the response kept for the caller.
+		public void Dispose() { m_text = null; m_error = null; }
 
 		// The game's server base URL goes to GAME_SERVER_URL when that is set.
 		static string MapUrl(string url)
