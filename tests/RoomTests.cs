@@ -38,7 +38,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job8_CreaturesWalkGrowAndAFullyGrownOneGivesItsReward()
+	public void CreaturesWalkGrowAndAFullyGrownOneGivesItsReward()
 	{
 		GameHost host = Room(1);
 		CollectSaveData c = Creature(1);
@@ -68,7 +68,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job8_BlackSeedChasesAndDarkensACreatureAndTapsClearBoth()
+	public void BlackSeedChasesAndDarkensACreatureAndTapsClearBoth()
 	{
 		GameHost host = Room(5);
 		RoomStageMgr.instance.blackseed_spawn_rate = 100;
@@ -90,7 +90,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job8_RandomBoxAsksThenGivesItsRewardOncePerSession()
+	public void RandomBoxAsksThenGivesItsRewardOncePerSession()
 	{
 		GameHost host = Room();
 		long before = Info.gameData.getGold + Info.gameData.getSeed;
@@ -102,7 +102,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job9_SunshineRegeneratesByTheShopAndTheSunButtonGrowsEveryCreature()
+	public void SunshineRegeneratesByTheShopAndTheSunButtonGrowsEveryCreature()
 	{
 		GameHost host = TestGame.Boot();
 		Info.shopData.AddBuyData(1);
@@ -124,7 +124,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job10_RoomShopOpensAndLevelsItemsUpToMaxUnlessLocked()
+	public void RoomShopOpensAndLevelsItemsUpToMaxUnlessLocked()
 	{
 		GameHost host = Room(1, 2, 3);
 		Info.gameData.SetSeed(300 + 600 + 1200 + 2400 + 4800 + 900 + 1500);
@@ -154,7 +154,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job11_InappHomeAdSlotPaysEventStaysUnpaidAndShopSlotLevels()
+	public void InappHomeAdSlotPaysEventStaysUnpaidAndShopSlotLevels()
 	{
 		GameHost host = Room();
 		Info.gameData.SetGold(400);
@@ -177,7 +177,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Job17_RoomTalksStageGroupTalkAndRankScoreImages()
+	public void RoomTalksStageGroupTalkAndRankScoreImages()
 	{
 		GameHost host = TestGame.Boot();
 		// The main scene loads on the last frame of the wait and has started before the next click.
