@@ -65,8 +65,8 @@ public class GameDataManagement : InfoManagement
             return;
         }
 
-        SetGold(Converter.Get<Int64>(_data, "gold", (long)0));
-        SetSeed(Converter.Get<Int64>(_data, "seed", (long)0));
+        SetGold(Converter.Get<Int64>(_data, "gold", 0));
+        SetSeed(Converter.Get<Int64>(_data, "seed", 0));
         // A missing key falls back to the defaults given here, so older save files without the
         // skill or event keys still load with zero counts.
         this.sunshine = Converter.Get<float>(_data, "sunshine", 10.0f);

@@ -160,7 +160,7 @@ public class GameInfoMgr : XcSingleton<GameInfoMgr>
 
         for (int i = 0; i < shopData.getShopDataList.Count; ++i)
         {
-            _rate += shopData.getShopDataList[i].getRecord.GetStatValue(eSTAT_TYPE.blackseed_spawn_ratedown, (int)shopData.getShopDataList[i].level);
+            _rate += shopData.getShopDataList[i].getRecord.GetStatValue(eSTAT_TYPE.blackseed_spawn_ratedown, shopData.getShopDataList[i].level);
         }
 
         UnityEngine.Debug.Log("GetBlackSeedSpawnRate : " + _rate);
@@ -169,14 +169,14 @@ public class GameInfoMgr : XcSingleton<GameInfoMgr>
 
     public int GetGrowMaxDown()
     {
-        int _rate = 0;
+        int _down = 0;
 
         for (int i = 0; i < shopData.getShopDataList.Count; ++i)
         {
-            _rate += shopData.getShopDataList[i].getRecord.GetStatValue(eSTAT_TYPE.sun_max_down, (int)shopData.getShopDataList[i].level);
+            _down += shopData.getShopDataList[i].getRecord.GetStatValue(eSTAT_TYPE.sun_max_down, shopData.getShopDataList[i].level);
         }
 
-        return _rate;
+        return _down;
     }
 
     public float GetSunshineAddSpeed()
@@ -185,7 +185,7 @@ public class GameInfoMgr : XcSingleton<GameInfoMgr>
 
         for (int i = 0; i < shopData.getShopDataList.Count; ++i)
         {
-            _speed += shopData.getShopDataList[i].getRecord.GetStatSunAddSpeed((int)shopData.getShopDataList[i].level);
+            _speed += shopData.getShopDataList[i].getRecord.GetStatSunAddSpeed(shopData.getShopDataList[i].level);
         }
 
         // Gives a base rate of 0.1 per second when no bought item adds speed, so sunshine always

@@ -31,8 +31,8 @@ public class GameLogicMgr : MonoSingletonBase<GameLogicMgr>
 
 	#endregion Wave
 
-	private float zoom_min = 10;
-	private float zoom_max = 80;
+	private float zoom_min = Define.zoom_min;
+	private float zoom_max = Define.zoom_max;
 
 	public float zoom_play = 10;
 	public float zoom_speed = 1f;
@@ -368,8 +368,8 @@ public class GameLogicMgr : MonoSingletonBase<GameLogicMgr>
     public override void Awake()
     {
 		base.Awake();
-        m_targetZoom.SetValue(50);
-        m_targetZoom.SetTarget(50);
+        m_targetZoom.SetValue(Define.zoom_init);
+        m_targetZoom.SetTarget(Define.zoom_init);
         m_targetZoom.SetSpeed(zoom_speed);
 
 		if (null != click_succ_effect)
@@ -418,11 +418,11 @@ public class GameLogicMgr : MonoSingletonBase<GameLogicMgr>
     void Update()
     {
         m_logicMgr.Update();
-		LateUpdate_temp();
+		UpdateCamera();
     }
 	#endregion MonoBehavior
 
-	void LateUpdate_temp()
+	void UpdateCamera()
 	{
 		if (null == cameraParent)
 		{

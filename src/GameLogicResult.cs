@@ -31,9 +31,9 @@ public class GameLogicResult : FsmState<eGAME_LOGIC>
 		if( m_time > 2f )
 		{
 			m_isResult = true;
-			// Kind 0 and tutorial use the normal result dialog; other kinds besides event stage
+			// Normal and tutorial stages use the normal result dialog; other kinds besides event stage
 			// open none.
-			if( GameBaseMgr.Instance.getMapRecord.type_kind == 0 || 
+			if( GameBaseMgr.Instance.getMapRecord.type_kind == eMAP_KIND.normal || 
 			    GameBaseMgr.Instance.getMapRecord.type_kind == eMAP_KIND.tutorial )
 			{
 				UIPlayDlg.instance.resultDlg.Open();

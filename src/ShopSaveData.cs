@@ -36,7 +36,7 @@ public class ShopSaveData
     /// </summary>
     public int GetNeedGold()
     {
-        return getRecord.GetNeed((int)level);
+        return getRecord.GetNeed(level);
     }
 
     /// <summary>

@@ -75,7 +75,7 @@ public class UIPlayMisstionSlot : MonoBehaviour
         if( null != model )
         { Destroy( model ); }
 
-        model   = Instantiate( ( null != _slot.ani ) ? _slot.ani.gameObject : _slot.gameObject, attachParent.transform ) as GameObject;
+        model   = Instantiate( ( null != _slot.ani ) ? _slot.ani.gameObject : _slot.gameObject, attachParent.transform );
         if( null == model )
         { return; }
 

@@ -31,9 +31,9 @@ public class UIStageLevelTalk : MonoBehaviour
         int user = 0;
         if (_check != null)
         {
-            count = (int)_check.collectCharCount;
-            mushroom = (int)_check.shop_meshroom_index;
-            user = (int)_check.shop_user_index;
+            count = _check.collectCharCount;
+            mushroom = _check.shop_meshroom_index;
+            user = _check.shop_user_index;
         }
 
         sb.Length = 0;
