@@ -57,9 +57,7 @@ public class InputCheck_Click : InputCheckBase
         // Example: a 10 px move on a 1080x1920 screen gives about 0.011, which is too far for a
         // tap.
         Vector2 vClickRange = new Vector2(delta.x / Screen.width, delta.y / Screen.height);
-        float c = vClickRange.magnitude;
-
-        if (c > 0.010f)
+        if (vClickRange.magnitude > 0.010f)
         {
             return;
         }

@@ -19,9 +19,7 @@ public class InputCheck_ClickRotate : InputCheckBase
 
         Vector3 delta = Input.mousePosition - m_begin_t0;
         Vector2 vClickRange = new Vector2(delta.x / Screen.width, delta.y / Screen.height);
-        float c = vClickRange.magnitude;
-
-        if (c < 0.05f)
+        if (vClickRange.magnitude < 0.05f)
         {
             return;
         }

@@ -8,16 +8,12 @@ public class RandomPosSphere : MonoBehaviour
 	//==============================================================================================
 	public Vector3 GetRandomPos()
 	{
-		Vector3 _target;
-		
 		// The upper bound is 361 degrees, so the full circle is covered.
 		Quaternion _rot = Quaternion.AngleAxis( Random.Range(0f, 361f ), Vector3.up);
 		Vector3 _pos = _rot * Vector3.left;
 		// A uniform radius clusters points toward the centre.
 		_pos = _pos * Random.Range(0f,radius);		
-		_target = this.transform.position + center + _pos;
-
-		return _target;
+		return this.transform.position + center + _pos;
 	}
 
 	//==============================================================================================

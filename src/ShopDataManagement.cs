@@ -95,13 +95,13 @@ public class ShopDataManagement : InfoManagement
 
 		m_jsonData.Add("version", version);
 
-		List<Dictionary<string, object>> t_userListTemp = new List<Dictionary<string, object>>();
+		List<Dictionary<string, object>> t_shopList = new List<Dictionary<string, object>>();
 		for (int i = 0; i < m_shopDataList.Count; ++i)
 		{
-			t_userListTemp.Add(m_shopDataList[i].GetData());
+			t_shopList.Add(m_shopDataList[i].GetData());
 		}
 
-		m_jsonData.Add("list", t_userListTemp);
+		m_jsonData.Add("list", t_shopList);
 		return m_jsonData;
 	}
 
@@ -119,18 +119,18 @@ public class ShopDataManagement : InfoManagement
 		
 		if (true == _data.ContainsKey("list"))
 		{
-			List<object> _userListTemp = (List<object>)_data["list"];
-			if (null == _userListTemp)
+			List<object> _shopList = (List<object>)_data["list"];
+			if (null == _shopList)
 			{
 				Debug.LogError("UserData::Read()[ null == _userListTemp ]");
 				return;
 			}
 			
-			for (int i = 0; i < _userListTemp.Count; ++i)
+			for (int i = 0; i < _shopList.Count; ++i)
 			{
 				// Each entry must be a dictionary; any other type throws here and stops the load
 				// part way.
-				var t_shopData = new ShopSaveData((Dictionary<string, object>)_userListTemp[i]);
+				var t_shopData = new ShopSaveData((Dictionary<string, object>)_shopList[i]);
 				m_shopDataList.Add(t_shopData);
 			}
 		}
@@ -178,7 +178,7 @@ public class ShopDataManagement : InfoManagement
 	//구매한 포장마차의 개수를 가져온다.
 	public int GetShopHaveCount(eSHOP_TYPE _shopType)
 	{
-		int t_num = 0;
+		int t_count = 0;
 		
 		for (int i = 0 ; i < m_shopDataList.Count ; i++)
 		{
@@ -187,15 +187,15 @@ public class ShopDataManagement : InfoManagement
 				continue;
 			}
 			
-			t_num++;
+			t_count++;
 		}
-		return t_num;
+		return t_count;
 	}
 
 	//최대 레벨인 데이터 개수를 가져온다.
 	public int GetShopHaveCount_maxLv(eSHOP_TYPE _shopType)
 	{
-		int t_num = 0;
+		int t_count = 0;
 		
 		for (int i = 0 ; i < m_shopDataList.Count ; i++)
 		{
@@ -210,9 +210,9 @@ public class ShopDataManagement : InfoManagement
 				continue;
 			}
 			
-			t_num++;
+			t_count++;
 		}
-		return t_num;
+		return t_count;
 	}
 
 	//구매되어있느냐?
@@ -257,7 +257,7 @@ public class ShopDataManagement : InfoManagement
 
 	public ShopSaveData GetBuy_shape(eSHAPE_TYPE _type, int _userIdx)
 	{
-		var t_isBoughtData = m_shopDataList.Find(delegate(ShopSaveData _search) {
+		return m_shopDataList.Find(delegate(ShopSaveData _search) {
 			
 			if (null == _search.getRecord)
 			{
@@ -268,10 +268,6 @@ public class ShopDataManagement : InfoManagement
 			return _search.getRecord.shape_type == _type
 				&& _search.getRecord.shape_index == _userIdx;
 		});
-		
-
-		return t_isBoughtData;
-
 	}
 
 	//구매정보 데이터 추가(레벨 업)

@@ -125,10 +125,9 @@ public class SpawnDataManagement : InfoManagement
 
 	public SpawnSaveData GetSpawnData(int _tableIdx)
 	{
-		var t_data = m_spawnList.Find(delegate(SpawnSaveData _search) {
+		return m_spawnList.Find(delegate(SpawnSaveData _search) {
 			return _search.tableIdx == _tableIdx;
 		});
-		return t_data;
 	}
 
 	/// <summary>
@@ -176,13 +175,13 @@ public class SpawnDataManagement : InfoManagement
 		
 		m_jsonData.Add("version", version);
 		
-		List<Dictionary<string, object>> t_userListTemp = new List<Dictionary<string, object>>();
+		List<Dictionary<string, object>> t_spawnList = new List<Dictionary<string, object>>();
 		for (int i = 0; i < m_spawnList.Count; ++i)
 		{
-			t_userListTemp.Add(m_spawnList[i].GetData());
+			t_spawnList.Add(m_spawnList[i].GetData());
 		}
 		
-		m_jsonData.Add("spawnlist", t_userListTemp);
+		m_jsonData.Add("spawnlist", t_spawnList);
 		return m_jsonData;
 	}
 	
@@ -197,8 +196,8 @@ public class SpawnDataManagement : InfoManagement
 		
 		if (true == _data.ContainsKey("spawnlist"))
 		{
-			List<object> _userListTemp = (List<object>)_data["spawnlist"];
-			if (null == _userListTemp)
+			List<object> _spawnList = (List<object>)_data["spawnlist"];
+			if (null == _spawnList)
 			{
 				Debug.LogError("UserData::Read()[ null == _userListTemp ]");
 				return;
@@ -206,9 +205,9 @@ public class SpawnDataManagement : InfoManagement
 			
 			m_spawnList.Clear();
 			
-			for (int i = 0; i < _userListTemp.Count; ++i)
+			for (int i = 0; i < _spawnList.Count; ++i)
 			{
-				var t_data = new SpawnSaveData((Dictionary<string, object>)_userListTemp[i]);
+				var t_data = new SpawnSaveData((Dictionary<string, object>)_spawnList[i]);
 				m_spawnList.Add(t_data);
 			}
 		}

@@ -32,9 +32,7 @@ public class UIMsgBoxMgr : MonoSingletonBase<UIMsgBoxMgr>
                 break;
         }
 
-        var parent = this.gameObject;
-
-        var go = ResUtil.CreateGameObject(resPath, parent.transform);
+        var go = ResUtil.CreateGameObject(resPath, this.gameObject.transform);
         if (null == go)
             return null;
 
@@ -74,9 +72,7 @@ public class UIMsgBoxMgr : MonoSingletonBase<UIMsgBoxMgr>
 
         var resPath = "UI/loading";
 
-        var parent = this.gameObject;
-
-        loading = ResUtil.CreateGameObject(resPath, parent.transform);
+        loading = ResUtil.CreateGameObject(resPath, this.gameObject.transform);
         // No null check here: if the prefab fails to load this line throws.
         loading.transform.localPosition = new Vector3(0, 0, -1000);
     }
