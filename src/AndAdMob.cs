@@ -6,7 +6,7 @@ using UnityEngine;
 public class AndAdMob : AdMobBase
 {
  
-    GoogleMobileAdBanner banner1  = null;
+    GoogleMobileAdBanner m_banner  = null;
     bool IsInterstisialsAdReady = false;
 
     public AndAdMob()
@@ -28,7 +28,7 @@ public class AndAdMob : AdMobBase
 
     public override void Open()
     {
-        if (null == banner1)
+        if (null == m_banner)
         {
             // Opening before setup runs Init first, so a banner can still be made.
             if (false == SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.IsInited)
@@ -36,25 +36,25 @@ public class AndAdMob : AdMobBase
                 Init();
             }
 
-            banner1 = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
+            m_banner = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
         }
 
-        if (null != banner1)
-            banner1.Show();
+        if (null != m_banner)
+            m_banner.Show();
     }
 
     public override bool IsShow()
     {
-        if (null == banner1)
+        if (null == m_banner)
             return false;
 
-        return banner1.ShowOnLoad;
+        return m_banner.ShowOnLoad;
     }
 
     public override void Close()
     {
-        if (null != banner1)
-            banner1.Hide();
+        if (null != m_banner)
+            m_banner.Hide();
     }
 
     public override void OpenPopup()

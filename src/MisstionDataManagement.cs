@@ -41,15 +41,15 @@ public class MisstionDataManagement : InfoManagement
     {
         for(int i=0; i<m_misstionDataList.Count;++i)
         {
-            MisstionSaveData _tempData = m_misstionDataList[i];
+            MisstionSaveData _saveData = m_misstionDataList[i];
 
-            if (null == _tempData)
+            if (null == _saveData)
                 continue;
 
-            if (null == _tempData.getRecord)
+            if (null == _saveData.getRecord)
                 continue;
 
-            if (_tempData.state == 1)
+            if (_saveData.state == 1)
                 return true;
         }
 
@@ -97,17 +97,17 @@ public class MisstionDataManagement : InfoManagement
     {
 
 
-        MisstionSaveData _tempData = GetMisstionSaveData(_misstion);
+        MisstionSaveData _saveData = GetMisstionSaveData(_misstion);
 
-        if (null == _tempData)
+        if (null == _saveData)
         {
             return;
         }
 
-        if (0 != _tempData.state)
+        if (0 != _saveData.state)
             return;
 
-        _tempData.state = 1;
+        _saveData.state = 1;
         XcSingleton<GameInfoMgr>.Instance.misstionData.Save();
     }
 
@@ -117,20 +117,20 @@ public class MisstionDataManagement : InfoManagement
     /// </summary>
     private void SetCheckMisstion(eMISSTION_TYPE _misstion, int _count)
     {
-        MisstionSaveData _tempData = GetMisstionSaveData(_misstion);
+        MisstionSaveData _saveData = GetMisstionSaveData(_misstion);
 
-        if (null == _tempData)
+        if (null == _saveData)
             return;
 
-        if (0 != _tempData.state)
+        if (0 != _saveData.state)
             return;
 
-        if (null == _tempData.getRecord)
+        if (null == _saveData.getRecord)
             return;
 
-        if (_tempData.getRecord.check_amount <= _count)
+        if (_saveData.getRecord.check_amount <= _count)
         {
-            _tempData.state = 1;
+            _saveData.state = 1;
             isNeedSave = true;
         }
     }
@@ -141,19 +141,19 @@ public class MisstionDataManagement : InfoManagement
         // against the full total.
         adshow_count++;
 
-        MisstionSaveData _tempData = GetMisstionSaveData(eMISSTION_TYPE.show_ads);
-        if (null == _tempData)
+        MisstionSaveData _saveData = GetMisstionSaveData(eMISSTION_TYPE.show_ads);
+        if (null == _saveData)
             return;
 
-        if (null == _tempData.getRecord)
+        if (null == _saveData.getRecord)
             return;
 
-        if (0 != _tempData.state)
+        if (0 != _saveData.state)
             return;
 
-        if ( _tempData.getRecord.check_amount <= adshow_count)
+        if ( _saveData.getRecord.check_amount <= adshow_count)
         {
-            _tempData.state = 1;
+            _saveData.state = 1;
             Save();
         }
     }
@@ -165,22 +165,22 @@ public class MisstionDataManagement : InfoManagement
     /// </summary>
     public void CheckDayReward()
     {
-        MisstionSaveData _tempData = GetMisstionSaveData(eMISSTION_TYPE.day_reward);
-        if (null == _tempData)
+        MisstionSaveData _saveData = GetMisstionSaveData(eMISSTION_TYPE.day_reward);
+        if (null == _saveData)
             return;
 
-        if (null == _tempData.getRecord)
+        if (null == _saveData.getRecord)
             return;
 
-        if (0 != _tempData.state)
+        if (0 != _saveData.state)
             return;
 
-        var _day = DateTime.Now.Ticks - day_reward_time;
-        TimeSpan _time = new TimeSpan(_day);
+        var _elapsedTicks = DateTime.Now.Ticks - day_reward_time;
+        TimeSpan _time = new TimeSpan(_elapsedTicks);
 
-        if ( _tempData.getRecord.check_amount <= _time.TotalDays)
+        if ( _saveData.getRecord.check_amount <= _time.TotalDays)
         {
-            _tempData.state = 1;
+            _saveData.state = 1;
             day_reward_time = DateTime.Now.Ticks;
             Save();
         }
@@ -249,9 +249,9 @@ public class MisstionDataManagement : InfoManagement
 
         if (_data.ContainsKey("mlist"))
         {
-            List<object> _userListTemp = (List<object>)_data["mlist"];
+            List<object> _misstionList = (List<object>)_data["mlist"];
 
-            if (null == _userListTemp)
+            if (null == _misstionList)
             {
                 Debug.LogError("UserData::Read()[ null == _userListTemp ]");
                 return;
@@ -260,9 +260,9 @@ public class MisstionDataManagement : InfoManagement
             // The list is replaced only when "mlist" is present and is a list. Otherwise the
             // entries already in memory stay.
             m_misstionDataList.Clear();
-            for (int i = 0; i < _userListTemp.Count; ++i)
+            for (int i = 0; i < _misstionList.Count; ++i)
             {
-                MisstionSaveData _saveData = new MisstionSaveData((Dictionary<string, object>)_userListTemp[i]);
+                MisstionSaveData _saveData = new MisstionSaveData((Dictionary<string, object>)_misstionList[i]);
 
                 m_misstionDataList.Add(_saveData);
             }

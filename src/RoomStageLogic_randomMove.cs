@@ -22,13 +22,13 @@ public class RoomStageLogic_randomMove : RoomStageLogic
 			// Misconfiguration returns the world origin rather than failing.
 			return Vector3.zero;
 		}
-		RandomPosSphere _pos = rectList[UnityEngine.Random.Range(0, rectList.Length)];
-		if( null == _pos )
+		RandomPosSphere _sphere = rectList[UnityEngine.Random.Range(0, rectList.Length)];
+		if( null == _sphere )
 		{
 			Debug.LogError( "StageLogic_randomMove()[ _pos == null ]");
 			return Vector3.zero;
 		}
-		return _pos.GetRandomPos();
+		return _sphere.GetRandomPos();
 	}
 
 	/// <summary>

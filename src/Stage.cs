@@ -77,17 +77,17 @@ public class Stage : MonoBehaviour {
 		// Stage User
 
 		// 초기화
-		StageEntityMover[] rtmList = gameObject.GetComponentsInChildren<StageEntityMover>();
+		StageEntityMover[] moverList = gameObject.GetComponentsInChildren<StageEntityMover>();
 		// Existing movers and colliders are destroyed before EditFind, so repeated Find calls do
 		// not stack components.
-		for (int i = 0; i < rtmList.Length; ++i) {
+		for (int i = 0; i < moverList.Length; ++i) {
 			
-			DestroyImmediate (rtmList [i]);
+			DestroyImmediate (moverList [i]);
 		}
 		
-		StageSlotCollider[] wtList = gameObject.GetComponentsInChildren<StageSlotCollider>();
-		for (int i = 0; i < wtList.Length; ++i) {
-			DestroyImmediate (wtList [i]);
+		StageSlotCollider[] colliderList = gameObject.GetComponentsInChildren<StageSlotCollider>();
+		for (int i = 0; i < colliderList.Length; ++i) {
+			DestroyImmediate (colliderList [i]);
 		}
 		
 		for (int i = 0; i < rightList.Count; ++i) {

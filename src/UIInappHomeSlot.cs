@@ -21,9 +21,9 @@ public class UIInappHomeSlot : MonoBehaviour
         SetDisable(false);
     }
 
-    public virtual void SetDisable(bool _is)
+    public virtual void SetDisable(bool _isDisable)
     {
-        btnClick.interactable = !_is;
+        btnClick.interactable = !_isDisable;
     }
 
     public virtual void OnClick_Enter()

@@ -34,13 +34,13 @@ public class UIInappHomeSlot_roomlv : UIInappHomeSlot
 
         ResetData();
     }
-    public override void SetDisable(bool _is)
+    public override void SetDisable(bool _isDisable)
     {
-        base.SetDisable(_is);
+        base.SetDisable(_isDisable);
 
         // Disabled means the seed cost is shown in the "not enough" colour from UIRoomDlg, so
         // UIRoomDlg must already exist.
-        textNeedSeed.color =  _is ? UIRoomDlg.instance.gold_hohave_color : UIRoomDlg.instance.gold_have_color;
+        textNeedSeed.color =  _isDisable ? UIRoomDlg.instance.gold_hohave_color : UIRoomDlg.instance.gold_have_color;
     }
     public override void ResetData()
     {

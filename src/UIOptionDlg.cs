@@ -125,9 +125,9 @@ public class UIOptionDlg : UIBaseDlg
         // Same inversion as graphics: on means 0, which selects 35 fps; default 1 gives 60 fps.
         PlayerPrefs.SetInt("battery", _isOn ? 0 : 1);
 
-        // Read back from what was just written, so cnt always equals the toggle's inverse.
-        int cnt = PlayerPrefs.GetInt("battery", 1);
-        if (cnt == 0)
+        // Read back from what was just written, so battery always equals the toggle's inverse.
+        int battery = PlayerPrefs.GetInt("battery", 1);
+        if (battery == 0)
         {
             // vSync must be 0 for targetFrameRate to take effect.
             QualitySettings.vSyncCount = 0;

@@ -15,10 +15,10 @@ public class UIPlayMisstionList : MonoBehaviour
 	{
         // find이  어떻게 되어있는지에 따라 처리를 다르게 한다
         bool isCheckOnlyOne = false;
-        SelectRecord s = GameBaseMgr.Instance.getMapRecord.GetSelectRecord( _waveIndex );
-        if( null != s )
+        SelectRecord selectRecord = GameBaseMgr.Instance.getMapRecord.GetSelectRecord( _waveIndex );
+        if( null != selectRecord )
         {
-            if( s.find_type == eFIND_TYPE.onebyone )
+            if( selectRecord.find_type == eFIND_TYPE.onebyone )
             {
                 isCheckOnlyOne = true;
             }

@@ -211,7 +211,7 @@ public class UIRoomShopItem : UIListItem
     {
         ShopSaveData saveData = GameInfoMgr.Instance.shopData.GetBuyData(m_record.index);
         // Taken before buying so a stage group level rise caused by this purchase can be reported.
-        int beforeMaxLv = GameInfoMgr.Instance.GetStageGroupLevel();
+        int beforeGroupLevel = GameInfoMgr.Instance.GetStageGroupLevel();
         int level = 0;
         if (null != saveData)
         {
@@ -262,7 +262,7 @@ public class UIRoomShopItem : UIListItem
         UIRoomDlg.instance.inappShop.homeList.ResetData();
         ResetShopType();
 
-        if (beforeMaxLv < GameInfoMgr.Instance.GetStageGroupLevel())
+        if (beforeGroupLevel < GameInfoMgr.Instance.GetStageGroupLevel())
         {
             UIRoomDlg.instance.msgbox = UIMsgBoxMgr.instance.OpenMsgBox(TableMgr.Instance.stringTable.GetText(24), UIMsgBox.eBTN_TYPE.OK_BTN, UIMsgBoxMgr.eMSG_BOX_TYPE.normal, null, null, null);
         }
