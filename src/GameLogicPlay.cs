@@ -138,9 +138,9 @@ public class GameLogicPlay : FsmState<eGAME_LOGIC>
 				case SelectDataRecord.eKIND.light_2:		UIPlayDlg.instance.OpenLightAction(1);		break;
 				case SelectDataRecord.eKIND.light_3:		UIPlayDlg.instance.OpenLightAction(2);		break;
 
-				case SelectDataRecord.eKIND.poison_1:		UIPlayDlg.instance.OpenPositionAction(0);	break;
-				case SelectDataRecord.eKIND.poison_2:		UIPlayDlg.instance.OpenPositionAction(1);	break;
-				case SelectDataRecord.eKIND.poison_3:		UIPlayDlg.instance.OpenPositionAction(2);	break;
+				case SelectDataRecord.eKIND.poison_1:		UIPlayDlg.instance.OpenPoisonAction(0);	break;
+				case SelectDataRecord.eKIND.poison_2:		UIPlayDlg.instance.OpenPoisonAction(1);	break;
+				case SelectDataRecord.eKIND.poison_3:		UIPlayDlg.instance.OpenPoisonAction(2);	break;
 
 				case SelectDataRecord.eKIND.ice_1:			UIPlayDlg.instance.OpenIceAction(0);		break;
 				case SelectDataRecord.eKIND.ice_2:			UIPlayDlg.instance.OpenIceAction(1);		break;

@@ -20,7 +20,7 @@ public class GameLogicWave : FsmState<eGAME_LOGIC>
 		UIPlayDlg.instance.StopDangerSound();
 		UIPlayDlg.instance.CloseIceAction();
 		UIPlayDlg.instance.CloseLightAction();
-		UIPlayDlg.instance.ClosePositionAction();
+		UIPlayDlg.instance.ClosePoisonAction();
 		GameBaseMgr.Instance.stageWaveIndex ++;
 	}
 
